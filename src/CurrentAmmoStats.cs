@@ -1,0 +1,77 @@
+public class CurrentAmmoStats
+{
+	public AmmoStats		AmmoStats;
+	public int				CurrentAmount;
+
+	public string Letter;
+
+	public CurrentAmmoStats ()
+	{
+	}
+
+	/// <summary>
+	/// True only if ammo is left, the target type is listed, the shooter's type is listed in
+	/// ShootFrom, and MinRange &lt;= distance &lt;= MaxRange (both ends inclusive).
+	/// </summary>
+	public bool CanAttack(TargetTypeEnum targetType, int distance,TargetTypeEnum attacker)
+	{
+		if(CurrentAmount <= 0)
+			return false;
+		
+		bool b = false;
+
+		foreach(var a in AmmoStats.Ammo.PossibleTargets)
+		{
+			if(a.PossibleTarget == targetType)
+				b = true;
+		}
+
+		if(!b)
+			return false;
+
+		b = false;
+		
+		foreach(var a in AmmoStats.Ammo.ShootFrom)
+		{
+			if(a.PossibleTarget == attacker)
+				b = true;
+		}
+		
+		if(!b)
+			return false;
+
+		if(distance >= AmmoStats.Ammo.MinRange && distance <= AmmoStats.Ammo.MaxRange)
+			return true;
+		
+		return false;
+	}
+
+	/// <summary>
+	/// Same checks as the ranged overload but without distance, for asking whether a weapon could
+	/// ever hit this target.
+	/// </summary>
+	public bool CanAttack(TargetTypeEnum targetType,TargetTypeEnum attacker)
+	{
+		if(CurrentAmount <= 0)
+			return false;
+		
+		bool b = false;
+		
+		foreach(var a in AmmoStats.Ammo.PossibleTargets)
+		{
+			if(a.PossibleTarget == targetType)
+				b = true;
+		}
+		
+		if(!b)
+			return false;
+		
+		foreach(var a in AmmoStats.Ammo.ShootFrom)
+		{
+			if(a.PossibleTarget == attacker)
+				return true;
+		}
+		
+		return false;
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class GUIScale : MonoBehaviour
+{
+	private float screenWidth;
+	
+	private float screenHeight;
+	
+	public static float widthScale=1;
+	
+	public static float heightScale=1;
+	
+	void Start()
+	{
+		screenWidth=1024;
+		screenHeight=768;
+		Recalculate();
+	}
+	
+	private void Recalculate()
+	{
+		// Each scale is real size over design size. For example, a 1920 wide screen gives
+		// 1920/1024 = 1.875. It is rechecked every frame.
+		if (screenWidth!=Screen.width) widthScale = (float)Screen.width/(float)screenWidth;		
+		if (screenHeight!=Screen.height) heightScale = (float)Screen.height/(float)screenHeight;		
+	}
+	
+	
+	void Update()
+	{	
+		Recalculate();
+	}
+}

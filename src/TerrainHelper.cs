@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TerrainHelper : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
