@@ -99,9 +99,8 @@ public class CloudManager : MonoBehaviour
 
     void SpawnCloud()
     {
-        // Random.Range with ints excludes the upper bound, so only the first four of the six
-        // loaded prefabs are ever picked.
-        int randomCloud = UnityEngine.Random.Range(0, 4);
+        // Random.Range with ints excludes the upper bound, so any loaded prefab can be picked.
+        int randomCloud = UnityEngine.Random.Range(0, SourceClouds.Count);
         GameObject cloud = (GameObject)Instantiate(SourceClouds[randomCloud]);
         // New clouds start at X -20, height 15, with a random Z in [0, maxZ].
         Vector3 pos = new Vector3(-20, 15, 0);

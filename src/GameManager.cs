@@ -18,7 +18,9 @@ public enum GameStatusEnum
     Battle,
     AfterBattle,
     GameWin,
-    GameLose
+    GameLose,
+    MainMenu,
+    TotalVictory
 }
 
 /// <summary>
@@ -29,7 +31,8 @@ public enum UnitPageEnum
     Hidden,
     VisibleToHidden,
     Visible,
-    HiddenToVisible
+    HiddenToVisible,
+    Group0 = Hidden
 }
 
 public class GameManager : MonoBehaviour
@@ -235,7 +238,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    private void AddUnitToPlayer(BaseUnit unit)
+    public void AddUnitToPlayer(BaseUnit unit)
     {
         foreach (BasePlayer p in Players)
         {

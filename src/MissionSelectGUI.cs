@@ -205,10 +205,10 @@ public class MissionSelectGUI : BasicGUI
 		if(Button(pos, "Change", Skin.customStyles[0]))
 		{
 			Player.Difficulty++;
-			// Difficulty cycles and wraps from the Over sentinel back to Normal.
+			// Difficulty cycles and wraps from the Over sentinel back to Easy.
 			if(Player.Difficulty == DifficultyEnum.Over)
 			{
-				Player.Difficulty = DifficultyEnum.Normal;
+				Player.Difficulty = DifficultyEnum.Easy;
 			}
 		}
 

@@ -107,8 +107,8 @@ public class UnitManager
         if (unitTarget.Unit.Stats.CurrentStats <= 0)
         {
             unitTarget.Unit.player.UnitManager.RemoveUnit(unitTarget.Unit);
-            // The attacker's TargetType picks the explosion sound, whichever unit dies.
-            if (attacker.Stats.TargetType == TargetTypeEnum.Submarine)
+            // The dying unit's TargetType picks the explosion sound.
+            if (unitTarget.Unit.Stats.TargetType == TargetTypeEnum.Submarine)
             {
                 gameManager.gameCamera.clip = gameManager.ExplosionSubmarine;
             }
@@ -126,7 +126,7 @@ public class UnitManager
 
         if (attacker.Stats.CurrentStats <= 0)
         {
-            attacker.Status = UnitActionEnum.None;
+            attacker.Status = UnitStatusEnum.Ready;
             RemoveUnit(attacker);
 
             if (attacker.Stats.TargetType == TargetTypeEnum.Submarine)
@@ -161,8 +161,34 @@ public class UnitManager
         }
     }
 
+    /// <summary>
+    /// Makes unit ID for this player at the position, as UnitPlacer.PlaceUnit does, and adds it to
+    /// Units; its player, map and Init are left to the caller.
+    /// </summary>
     public void SpawnUnit(int ID, Vector3 position)
     {
+        UnitXML stats = Storage.LoadById<UnitXML>(ID, new UnitXML());
+        stats.Load();
+        GameObject unit = (GameObject)Object.Instantiate(stats.Prefab, position, stats.Prefab.transform.rotation);
+        switch (stats.TargetType)
+        {
+            case TargetTypeEnum.Air: unit.AddComponent<AirUnit>(); break;
+            case TargetTypeEnum.Land: unit.AddComponent<LandUnit>(); break;
+            case TargetTypeEnum.Navy: unit.AddComponent<SeaUnit>(); break;
+            case TargetTypeEnum.Submarine: unit.AddComponent<SubmarineUnit>(); break;
+        }
+        BaseUnit u = unit.GetComponent<BaseUnit>();
+        u.PlayerID = PlayerID;
+        u.UnitID = ID;
+        GameObject parent = GameObject.Find("PlayerMission" + PlayerID);
+        if (parent == null)
+        {
+            parent = new GameObject();
+            parent.name = "PlayerMission" + PlayerID;
+            parent.transform.parent = GameObject.Find("Units").transform;
+        }
+        unit.transform.parent = parent.transform;
+        Units.Add(u);
     }
 
     public void StartTurn()
