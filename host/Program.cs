@@ -21,67 +21,84 @@ public static class Program
             else if (args[i] == "--data")
                 Application.persistentDataPath = args[++i];
         }
+        Start();
+        string line;
+        while (!Engine.IsQuit && (line = Console.ReadLine()) != null && Command(line))
+        {
+        }
+    }
+
+    /// <summary>
+    /// Starts the program at level 0.
+    /// </summary>
+    public static void Start()
+    {
         Engine.BuildLevel = Levels.Build;
         Engine.LoadLevel(0);
+        shown = string.Empty;
         Settle();
-        string line;
-        while (!Engine.IsQuit && (line = Console.ReadLine()) != null)
+    }
+
+    /// <summary>
+    /// Runs one command; false after quit.
+    /// </summary>
+    public static bool Command(string line)
+    {
+        line = line.Trim();
+        string[] words = line.Split(' ', 2);
+        string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
+        Console.WriteLine("> " + line);
+        switch (words[0])
         {
-            line = line.Trim();
-            string[] words = line.Split(' ', 2);
-            string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
-            Console.WriteLine("> " + line);
-            switch (words[0])
-            {
-                case "click":
-                    GUI.Press(arg);
-                    Press(arg);
-                    break;
-                case "tap":
-                    string[] xy = arg.Split(' ');
-                    GUI.PressAt(new Vector2(Number(xy[0]), Number(xy[1])));
-                    Press(arg);
-                    break;
-                case "map":
-                    GameObject target = GameObject.Find(arg);
-                    if (target == null || Camera.main == null)
-                        Console.WriteLine("no object " + arg);
-                    else
-                        Input.Click(Camera.main.WorldToScreenPoint(target.transform.position), 0);
-                    break;
-                case "right":
-                    Input.Click(Input.mousePosition, 1);
-                    break;
-                case "key":
-                    KeyCode key;
-                    if (Enum.TryParse(arg, true, out key))
-                        Input.PressKey(key);
-                    else
-                        Console.WriteLine("no key " + arg);
-                    break;
-                case "drag":
-                    Drag(Number(arg));
-                    break;
-                case "wait":
-                    Run(Number(arg));
-                    break;
-                case "screen":
-                    shown = ScreenText();
-                    Console.Write(shown);
-                    continue;
-                case "scene":
-                    foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-                        if (go.transform.parent == null)
-                            Print(go.transform, string.Empty);
-                    continue;
-                case "quit":
-                    return;
-                default:
-                    Console.WriteLine("unknown command " + line);
-                    continue;
-            }
-            Settle();
+            case "click":
+                GUI.Press(arg);
+                Press(arg);
+                break;
+            case "tap":
+                string[] xy = arg.Split(' ');
+                GUI.PressAt(new Vector2(Number(xy[0]), Number(xy[1])));
+                Press(arg);
+                break;
+            case "map":
+                GameObject target = GameObject.Find(arg);
+                if (target == null || Camera.main == null)
+                    Console.WriteLine("no object " + arg);
+                else
+                    Input.Click(Camera.main.WorldToScreenPoint(target.transform.position), 0);
+                break;
+            case "right":
+                Input.Click(Input.mousePosition, 1);
+                break;
+            case "key":
+                KeyCode key;
+                if (Enum.TryParse(arg, true, out key))
+                    Input.PressKey(key);
+                else
+                    Console.WriteLine("no key " + arg);
+                break;
+            case "drag":
+                Drag(Number(arg));
+                break;
+            case "wait":
+                Run(Number(arg));
+                break;
+            case "screen":
+                shown = ScreenText();
+                Console.Write(shown);
+                return true;
+            case "scene":
+                foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+                    if (go.transform.parent == null)
+                        Print(go.transform, string.Empty);
+                return true;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("unknown command " + line);
+                return true;
         }
+        Settle();
+        return true;
     }
 
     static float Number(string text)
