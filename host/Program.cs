@@ -51,6 +51,10 @@ public static class Program
         switch (words[0])
         {
             case "click":
+                // Captions such as " - AUTOSAVE - " are typed without their outer spaces.
+                foreach (GUIRecord r in GUI.Drawn)
+                    if (r.Kind == "button" && r.Text.Trim() == arg)
+                        arg = r.Text;
                 GUI.Press(arg);
                 Press(arg);
                 break;

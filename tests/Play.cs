@@ -38,7 +38,7 @@ static class Play
 
     public static bool Button(string caption)
     {
-        return GUI.Drawn.Exists(r => r.Kind == "button" && r.Text == caption);
+        return GUI.Drawn.Exists(r => r.Kind == "button" && r.Text.Trim() == caption);
     }
 
     public static GameManager Game
