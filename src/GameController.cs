@@ -28,6 +28,10 @@ public class GameController : MonoBehaviour
         gameManager.gui = gui;
         gameManager.gameCamera = gameCamera;
         gameManager.Prepare();
+        // The options apply from the start, as they stood when the program last saved them.
+        gameManager.ChangeSoundVolume();
+        gameManager.ChangeMusicVolume();
+        gameManager.Border.SetActive(gameManager.Settings.IsBorder);
 
         Player human = new GameObject("Player1").AddComponent<Player>();
         human.PlayerID = 1;
