@@ -69,9 +69,7 @@ namespace UnityEngine
 			foreach (Object o in destroyQueue.ToArray())
 				DestroyNow(o);
 			destroyQueue.Clear();
-			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			Time.frameCount++;
 			Input.EndFrame();
 			if (pendingLevel >= 0)
 				LoadLevel(pendingLevel);
@@ -87,7 +85,7 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			pendingLevel = -1;
 			IsQuit = false;
-			Time.time = Time.timeSinceLevelLoad = 0;
+			Time.timeSinceLevelLoad = 0;
 			Input.EndFrame();
 			GUI.Drawn.Clear();
 			Random.Seed();

@@ -49,9 +49,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return buttons[button]; }
-		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return touchList; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 	}
 }

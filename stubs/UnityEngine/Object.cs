@@ -68,12 +68,6 @@ namespace UnityEngine
 			return (Object[])result;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			return all.Length > 0 ? (T)all[0] : null;
-		}
-
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? ((Component)o).gameObject;
@@ -186,7 +180,6 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -259,14 +252,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 localPosition
-		{
-			get { return parentTransform == null ? worldPosition : worldPosition - parentTransform.worldPosition; }
-			set { position = parentTransform == null ? value : parentTransform.worldPosition + value; }
-		}
-
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		public Transform parent
 		{
 			get { return parentTransform; }
@@ -280,7 +265,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 

@@ -32,9 +32,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 0.02f; } }
-		public static float time { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Screen
@@ -46,7 +44,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { }
-		public static void LogError(object message) { }
 	}
 
 	public static class Gizmos
@@ -154,11 +151,9 @@ namespace UnityEngine
 		public float volume = 1;
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying;
 		public float panLevel = 1;
 		public AudioRolloffMode rolloffMode;
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 
