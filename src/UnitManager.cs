@@ -162,33 +162,18 @@ public class UnitManager
     }
 
     /// <summary>
-    /// Makes unit ID for this player at the position, as UnitPlacer.PlaceUnit does, and adds it to
-    /// Units; its player, map and Init are left to the caller.
+    /// Makes unit ID for this player at the position through a UnitPlacer, as the level's own units
+    /// are made, and adds it to Units; its player, map and Init are left to the caller.
     /// </summary>
     public void SpawnUnit(int ID, Vector3 position)
     {
-        UnitXML stats = Storage.LoadById<UnitXML>(ID, new UnitXML());
-        stats.Load();
-        GameObject unit = (GameObject)Object.Instantiate(stats.Prefab, position, stats.Prefab.transform.rotation);
-        switch (stats.TargetType)
-        {
-            case TargetTypeEnum.Air: unit.AddComponent<AirUnit>(); break;
-            case TargetTypeEnum.Land: unit.AddComponent<LandUnit>(); break;
-            case TargetTypeEnum.Navy: unit.AddComponent<SeaUnit>(); break;
-            case TargetTypeEnum.Submarine: unit.AddComponent<SubmarineUnit>(); break;
-        }
-        BaseUnit u = unit.GetComponent<BaseUnit>();
-        u.PlayerID = PlayerID;
-        u.UnitID = ID;
-        GameObject parent = GameObject.Find("PlayerMission" + PlayerID);
-        if (parent == null)
-        {
-            parent = new GameObject();
-            parent.name = "PlayerMission" + PlayerID;
-            parent.transform.parent = GameObject.Find("Units").transform;
-        }
-        unit.transform.parent = parent.transform;
-        Units.Add(u);
+        GameObject placer = (GameObject)Object.Instantiate(Resources.Load("Terrain/UnitPlacer"), position, Quaternion.identity);
+        UnitPlacer unitPlacer = placer.GetComponent<UnitPlacer>();
+        unitPlacer.PlayerID = PlayerID;
+        unitPlacer.UnitID = ID;
+        unitPlacer.PlaceUnit();
+        Transform group = GameObject.Find("PlayerMission" + PlayerID).transform;
+        Units.Add(group.GetChild(group.childCount - 1).GetComponent<BaseUnit>());
     }
 
     public void StartTurn()
