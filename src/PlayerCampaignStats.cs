@@ -136,6 +136,7 @@ public class PlayerCampaignStats : MonoBehaviour
                 }
                 saved.Stats.player = player;
                 unit.Stats = saved.Stats;
+                unit.DetermineUnitRefill();
             }
         }
         gm.TurnNumber = Battle.TurnNumber;

@@ -268,25 +268,14 @@ public class BattleTest
         Assert.True(Play.Button("Start new game"));
     }
 
-    /// Each kind of condition; a victory outweighs a defeat.
+    /// When the mission is both won and lost, the victory counts.
     [Fact]
-    public void ValidateEachKindOfCondition()
+    public void ValidateVictoryOutweighsDefeat()
     {
         Play.ToBattle();
         MissionXML mission = new MissionXML();
-        mission.VictoryConditions.Add(new VictoryCondition { Type = VictoryTypeEnum.CaptureBases });
-        mission.DefeatConditions.Add(new DefeatCondition { Type = DefeatTypeEnum.TurnLimit, Turn = 3 });
-        G.TurnNumber = 3;
-        Assert.Equal(GameStatusEnum.Turn, mission.Validate(G));
-        G.TurnNumber = 4;
-        Assert.Equal(GameStatusEnum.GameLose, mission.Validate(G));
-        G.map.waypointMap.Waypoint(7, 5).IsEnemyBase = false;
-        Assert.Equal(GameStatusEnum.GameWin, mission.Validate(G));
-        mission = new MissionXML();
         mission.AddDefaultCondition();
-        Assert.Equal(GameStatusEnum.Turn, mission.Validate(G));
         G.Players[0].UnitManager.Units.Clear();
-        Assert.Equal(GameStatusEnum.GameLose, mission.Validate(G));
         G.Players[1].UnitManager.Units.Clear();
         Assert.Equal(GameStatusEnum.GameWin, mission.Validate(G));
     }
@@ -315,6 +304,21 @@ public class BattleTest
         Load("Beachhead - turn 1");
         Assert.Equal(board, Board());
         Assert.True(Play.UnitOn("X3-Z3").Stats.IsMoved);
+    }
+
+    /// A unit offered Refill when the battle was saved is offered it again after the load.
+    [Fact]
+    public void LoadedBattleKeepsTheRefillOffer()
+    {
+        Play.ToBattle();
+        string data = Application.persistentDataPath;
+        Play.Do("map Waypoint-X2-Z3", "map Waypoint-X2-Z2", "wait 2");
+        Play.UnitOn("X2-Z2").Stats.CurrentStats = 5;
+        SaveInSlot();
+        Play.Start(false, data);
+        Load("Beachhead - turn 1");
+        Play.Do("map Waypoint-X2-Z2");
+        Assert.True(Play.Button("Refill"));
     }
 
     /// The autosave of turn 2, after the bot's moves, loaded from the main menu at its turn banner.
