@@ -155,7 +155,8 @@ public static class Program
     }
 
     /// <summary>
-    /// What the last GUI pass drew, in order: texts of labels, boxes and fields, buttons in brackets.
+    /// What the last GUI pass drew, in order: texts of labels, boxes and fields, buttons in brackets,
+    /// with the middle point for tap after a caption that more than one button shows.
     /// </summary>
     static string ScreenText()
     {
@@ -164,6 +165,8 @@ public static class Program
         {
             if (r.Kind == "button" && r.Text == string.Empty)
                 text.AppendLine(string.Format(CultureInfo.InvariantCulture, "[ ] at {0},{1} {2}×{3}", r.Rect.x, r.Rect.y, r.Rect.width, r.Rect.height));
+            else if (r.Kind == "button" && GUI.Drawn.FindAll(o => o.Kind == "button" && o.Text == r.Text).Count > 1)
+                text.AppendLine(string.Format(CultureInfo.InvariantCulture, "[{0}] at {1},{2}", r.Text, (int)(r.Rect.x + r.Rect.width / 2), (int)(r.Rect.y + r.Rect.height / 2)));
             else if (r.Kind == "button")
                 text.AppendLine("[" + r.Text + "]");
             else if (r.Kind != "texture" && r.Text != string.Empty)
