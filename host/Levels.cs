@@ -49,7 +49,7 @@ public static class Levels
     }
 
     /// <summary>
-    /// An 8 x 6 map with sea in the east, the player's base at X2-Z2 and the enemy's at X7-Z5 (notes/map.md).
+    /// An 8 x 6 map with sea in the east, the player's base at X2-Z2 and the enemy's at X7-Z5.
     /// </summary>
     static void Mission(int level)
     {

@@ -117,7 +117,7 @@ public class Bot : BasePlayer {
 	    {
             // Waits while the acting unit is busy or the game is neither in its turn phase nor won,
             // so the next action never starts while one is still running.
-            if (currentUnit.Unit.Status != UnitStatusEnum.Ready || gm.Status != GameStatusEnum.Turn && gm.Status != GameStatusEnum.GameWin)
+            if (currentUnit.Unit.Status != UnitStatusEnum.Ready || (gm.Status != GameStatusEnum.Turn && gm.Status != GameStatusEnum.GameWin))
             {
                 if (IsDebug) df.Log("Čekám na ukončení jednotky " + currentUnit.Unit.Status + " ---- " + gm.Status);
                 return;

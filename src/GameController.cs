@@ -49,7 +49,10 @@ public class GameController : MonoBehaviour
             AddPlayer(bot);
         }
 
-        if (stats.IsLoad) stats.RestoreBattle(gameManager); else gameManager.LoadDefaultUnits();
+        if (stats.IsLoad)
+            stats.RestoreBattle(gameManager);
+        else
+            gameManager.LoadDefaultUnits();
         map.FirstHide();
         gameManager.CurrentPlayer = gameManager.Players[0];
         gameManager.CurrentPlayer.IsActive = true;

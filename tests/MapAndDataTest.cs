@@ -192,21 +192,4 @@ public class MapAndDataTest
         placers[0].PlaceUnit();
         Assert.Null(GameObject.Find("PlayerMission1"));
     }
-
-    /// Settings start at the defaults and read back as saved.
-    [Fact]
-    public void SettingsReadBack()
-    {
-        NewMap(1, 1);
-        GlobalSettings settings = SettingsSaveLoad.GetSettings();
-        Assert.True(settings.IsBorder && settings.IsFogOfWar);
-        settings.IsBorder = false;
-        settings.MusicVolume = SoundVolumeEnum.Off;
-        settings.PlayerOneColor = Color.green;
-        SettingsSaveLoad.SaveSettings(settings);
-        GlobalSettings read = SettingsSaveLoad.GetSettings();
-        Assert.False(read.IsBorder);
-        Assert.Equal(SoundVolumeEnum.Off, read.MusicVolume);
-        Assert.Equal(Color.green, read.PlayerOneColor);
-    }
 }

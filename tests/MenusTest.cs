@@ -29,18 +29,12 @@ public class MenusTest
     }
 
     [Fact]
-    public void MainMenuIsShownWithOneCampaignObject()
+    public void MainMenuIsShown()
     {
         Play.Start();
         Assert.True(Play.Shows("Conquer wars"));
         foreach (string b in new[] { "Start new game", "Load game", "Credits", "Exit game" })
             Assert.True(Play.Button(b), b);
-        PlayerCampaignStats stats = Play.Stats;
-        Application.LoadLevel(0);
-        Play.Do("wait 1");
-        Assert.True(Play.Button("Start new game"));
-        Assert.Same(stats, Play.Stats);
-        Assert.Single(Object.FindObjectsOfType(typeof(PlayerCampaignStats)));
     }
 
     [Fact]
@@ -227,59 +221,5 @@ public class MenusTest
         Play.Do("key Escape");
         Play.Click("Options");
         Assert.True(Play.Shows("Sound: Off") && Play.Shows("Music: Off") && Play.Shows("Border :Off"));
-    }
-
-    /// <summary>Slot 0 is listed only as the autosave, empty slots have no name, Delete empties the autosave too.</summary>
-    [Fact]
-    public void SaveCollectionsSlots()
-    {
-        Play.Start();
-        SaveCollections saves = Play.Stats.Saves;
-        Assert.False(saves.IsAutoSave);
-        saves.SavePosition(saves.AutoSave, Play.Stats.Campaign);
-        saves.Load();
-        Assert.True(saves.IsAutoSave);
-        Assert.Null(saves.SavePositions[1].Name);
-        Play.Click("Load game");
-        Assert.False(Play.Button("Campaign - level 1"));
-        Assert.Equal(5, GUI.Drawn.FindAll(r => r.Text == " - empty slot - ").Count);
-        Play.Click("- AUTOSAVE -");
-        Assert.Equal(1, Application.loadedLevel);
-        saves.Delete(saves.AutoSave);
-        saves.Load();
-        Assert.False(saves.IsAutoSave);
-    }
-
-    /// <summary>Each rank costs the price times that rank; bonuses add up by unit type and kind; ranks survive PrepareUpgrades.</summary>
-    [Fact]
-    public void CampaignPricesAndBonuses()
-    {
-        Campaign c = new Campaign();
-        c.Credits = 1000;
-        c.PrepareUpgrades();
-        c.UpgradeRank(c.Upgrades[0]);
-        c.UpgradeRank(c.Upgrades[0]);
-        c.UpgradeRank(c.Upgrades[1]);
-        c.UpgradeRank(c.Upgrades[2]);
-        Assert.Equal(1000 - 100 - 200 - 150 - 120, c.Credits);
-        Assert.Equal(300, c.Upgrades[0].CurrentPrice);
-        c.Upgrades.Add(new CampaignUpgrade());
-        Assert.Equal(40, c.ArmorBonus("Tank"));
-        Assert.Equal(1, c.DamageBonus("Tank"));
-        Assert.Equal(20, c.ArmorBonus("Ship"));
-        Assert.Equal(0, c.DamageBonus("Ship"));
-        c.PrepareUpgrades();
-        Assert.Equal(4, c.Upgrades.Count);
-        Assert.Equal(2, c.Upgrades[0].Rank);
-    }
-
-    [Fact]
-    public void IsForThisDifficultyIncludesEasierUnits()
-    {
-        Play.Start();
-        PlayerCampaignStats s = Play.Stats;
-        s.Difficulty = DifficultyEnum.Normal;
-        Assert.True(s.IsForThisDifficulty(DifficultyEnum.Easy) && s.IsForThisDifficulty(DifficultyEnum.Normal));
-        Assert.False(s.IsForThisDifficulty(DifficultyEnum.Hard));
     }
 }

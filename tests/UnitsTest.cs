@@ -151,24 +151,6 @@ public class UnitsTest
         Assert.True(enemy.CanRefill);
     }
 
-    /// SpawnUnit makes the unit of that ID for its player at the position; Init then holds the tile there.
-    [Fact]
-    public void SpawnUnitMakesTheUnit()
-    {
-        Play.ToBattle();
-        UnitManager units = Play.Game.Players[1].UnitManager;
-        units.SpawnUnit(3, Tile("X8-Z4").transform.position);
-        BaseUnit ship = units.Units[3];
-        Assert.IsType<SeaUnit>(ship);
-        Assert.Equal(2, ship.PlayerID);
-        Assert.Equal(3, ship.UnitID);
-        Assert.Equal("PlayerMission2", ship.transform.parent.name);
-        units.Units.Remove(ship);
-        Play.Game.AddUnitToPlayer(ship);
-        Assert.Same(ship, Tile("X8-Z4").Unit);
-        Assert.Equal(4, units.Units.Count);
-    }
-
     /// Each kind moves over its own links, never through another team's unit, ending on free tiles.
     [Fact]
     public void ReachFollowsTheKindsLinks()

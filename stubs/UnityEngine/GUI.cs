@@ -22,7 +22,6 @@ namespace UnityEngine
 		public string name = string.Empty;
 		public int fontSize;
 		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
 	}
 
@@ -82,9 +81,7 @@ namespace UnityEngine
 
 		static string Name(Texture t) { return t == null ? string.Empty : t.name; }
 
-		public static void Label(Rect r, string text) { Record("label", text, r); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("label", text, r); }
-		public static void Box(Rect r, string text) { Record("box", text, r); }
 		public static void Box(Rect r, string text, GUIStyle style) { Record("box", text, r); }
 		public static void Box(Rect r, Texture image, GUIStyle style) { Record("box", Name(image), r); }
 		public static void DrawTexture(Rect r, Texture image) { Record("texture", Name(image), r); }
@@ -92,13 +89,12 @@ namespace UnityEngine
 		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text); }
 		public static bool Button(Rect r, Texture image) { return Button(r, Name(image), null); }
 		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, Name(image), style); }
-		public static bool Button(Rect r, string text) { return Button(r, text, null); }
 
 		public static bool Button(Rect r, string text, GUIStyle style)
 		{
 			Rect screen = Record("button", text, r);
-			bool hit = pressCaption != null && pressCaption == (text ?? string.Empty)
-				|| pressPoint.HasValue && screen.Contains(pressPoint.Value);
+			bool hit = (pressCaption != null && pressCaption == (text ?? string.Empty))
+				|| (pressPoint.HasValue && screen.Contains(pressPoint.Value));
 			if (hit)
 			{
 				pressCaption = null;
@@ -108,7 +104,6 @@ namespace UnityEngine
 			return hit;
 		}
 
-		public static void BeginGroup(Rect r) { BeginGroup(r, string.Empty, null); }
 
 		public static void BeginGroup(Rect r, string text, GUIStyle style)
 		{
@@ -117,7 +112,6 @@ namespace UnityEngine
 			offset = new Vector2(offset.x + r.x, offset.y + r.y);
 		}
 
-		public static void EndGroup() { offset = offsets.Pop(); }
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{

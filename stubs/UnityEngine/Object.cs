@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (not the engine itself): objects, game objects, components and transforms.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -27,7 +26,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
@@ -182,8 +180,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Behaviour : Component
@@ -232,7 +228,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Position is kept in world space; moving a transform moves its children with it.
 	/// </summary>
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 worldPosition;
 		Transform parentTransform;
@@ -277,6 +273,5 @@ namespace UnityEngine
 		}
 
 		public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(worldPosition, rotation, localScale); } }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }
