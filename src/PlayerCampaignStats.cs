@@ -120,11 +120,7 @@ public class PlayerCampaignStats : MonoBehaviour
             {
                 if (player.PlayerID != saved.PlayerID)
                     continue;
-                foreach (Waypoint w in gm.map.waypointMap.Waypoints)
-                {
-                    if (w.X == saved.X && w.Z == saved.Z)
-                        player.UnitManager.SpawnUnit(saved.UnitID, w.transform.position);
-                }
+                player.UnitManager.SpawnUnit(saved.UnitID, gm.map.waypointMap.Waypoint(saved.X, saved.Z).transform.position);
                 // SpawnUnit adds the unit to Units; AddUnitToPlayer adds it again once wired.
                 BaseUnit unit = player.UnitManager.Units[player.UnitManager.Units.Count - 1];
                 player.UnitManager.Units.Remove(unit);
