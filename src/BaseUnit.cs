@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A unit on the map. It holds the waypoint it stands on (Waypoint.Unit), walks paths frame by
-/// frame, and finds its moves and targets. The kinds differ only in the links that they move over.
+/// frame, and finds its moves and targets. Each kind moves over the links of its TargetType
+/// (PathFinder.Links).
 /// </summary>
 public abstract class BaseUnit : MonoBehaviour
 {
@@ -32,11 +33,6 @@ public abstract class BaseUnit : MonoBehaviour
     GameObject selection;
     GameObject targeting;
     List<Waypoint> moveTiles = new List<Waypoint>();
-
-    /// <summary>
-    /// The links this kind moves over from a tile.
-    /// </summary>
-    protected abstract List<WaypointConnection> Links(Waypoint w);
 
     /// <summary>
     /// player and map must be set. Stands on the closest free waypoint and holds it. A core unit of
@@ -317,7 +313,7 @@ public abstract class BaseUnit : MonoBehaviour
     /// <summary>
     /// The free tiles it can move to: within MovementSpeed steps over its links.
     /// </summary>
-    List<Waypoint> Reach()
+    public List<Waypoint> Reach()
     {
         List<Waypoint> reach = new List<Waypoint>();
         foreach (Waypoint w in TilesInRange(Unit.MovementSpeed, true))
@@ -342,7 +338,7 @@ public abstract class BaseUnit : MonoBehaviour
             int last = tiles.Count;
             for (int i = first; i < last; i++)
             {
-                foreach (WaypointConnection c in isMoving ? Links(tiles[i]) : tiles[i].Neighbours)
+                foreach (WaypointConnection c in isMoving ? PathFinder.Links(tiles[i], Stats.TargetType) : tiles[i].Neighbours)
                 {
                     if (!tiles.Contains(c.Target) && !(isMoving && c.Target.IsOccupyByAnotherTeam(player.TeamID)))
                         tiles.Add(c.Target);
@@ -356,18 +352,10 @@ public abstract class BaseUnit : MonoBehaviour
 
 public class LandUnit : BaseUnit
 {
-    protected override List<WaypointConnection> Links(Waypoint w)
-    {
-        return w.LandNeighbours;
-    }
 }
 
 public class SeaUnit : BaseUnit
 {
-    protected override List<WaypointConnection> Links(Waypoint w)
-    {
-        return w.SeaNeighbours;
-    }
 }
 
 /// <summary>
@@ -379,8 +367,4 @@ public class SubmarineUnit : SeaUnit
 
 public class AirUnit : BaseUnit
 {
-    protected override List<WaypointConnection> Links(Waypoint w)
-    {
-        return w.AirNeighbours;
-    }
 }

@@ -122,14 +122,7 @@ public class GameController : MonoBehaviour
 
     bool IsReachable(BaseUnit selected, Waypoint tile)
     {
-        if (selected == null)
-            return false;
-        foreach (BotUnitAction action in selected.AllPossibleMoves())
-        {
-            if (action.ActionType == UnitActionCommandEnum.Move && action.Waypoint == tile)
-                return true;
-        }
-        return false;
+        return selected != null && !selected.Stats.IsMoved && selected.Reach().Contains(tile);
     }
 
     /// <summary>

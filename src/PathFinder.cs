@@ -73,7 +73,7 @@ public class PathFinder
     /// <summary>
     /// Links of a kind: land units go over land, navy and submarines over sea, air over every tile.
     /// </summary>
-    static List<WaypointConnection> Links(Waypoint w, TargetTypeEnum type)
+    public static List<WaypointConnection> Links(Waypoint w, TargetTypeEnum type)
     {
         if (type == TargetTypeEnum.Land)
             return w.LandNeighbours;
