@@ -232,6 +232,7 @@ public class Bot : BasePlayer {
                 gm.gameCamera.IsFollow = true;
                 currentUnit = u;
                 gm.gameCamera.Unit = currentUnit.Unit;
+                Status = BotStatusTurn.ActiveUnit;
                 return;
             }
         }

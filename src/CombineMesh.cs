@@ -18,7 +18,9 @@ public class CombineMesh : MonoBehaviour {
             meshFilters[i].gameObject.active = false;
         }
 
-        MeshFilter filter = gameObject.AddComponent<MeshFilter>();
+        MeshFilter filter = GetComponent<MeshFilter>();
+        if (filter == null)
+            filter = gameObject.AddComponent<MeshFilter>();
         filter.mesh = new Mesh();
         filter.mesh.CombineMeshes(combine);
         // GetComponentsInChildren also returns this object's own MeshFilter, so this object may

@@ -21,8 +21,8 @@ public class GUIScale : MonoBehaviour
 	{
 		// Each scale is real size over design size. For example, a 1920 wide screen gives
 		// 1920/1024 = 1.875. It is rechecked every frame.
-		if (screenWidth!=Screen.width) widthScale = (float)Screen.width/(float)screenWidth;		
-		if (screenHeight!=Screen.height) heightScale = (float)Screen.height/(float)screenHeight;		
+		widthScale = (float)Screen.width/(float)screenWidth;		
+		heightScale = (float)Screen.height/(float)screenHeight;		
 	}
 	
 	

@@ -150,9 +150,7 @@ public class InGameMenuGUI
         // The loading screen is raised before the load starts, so it covers the change.
         gui.loadingScreen.IsLoading = true;
 
-        // Requires a scene object named "PlayerStatsCampaignLoaded". If it is missing, Find
-        // returns null and this throws.
-        var stats = GameObject.Find("PlayerStatsCampaignLoaded").GetComponent<PlayerCampaignStats>();
+        var stats = Player;
         saveInfo.Load();
         stats.LoadGame(saveInfo.SaveContent);
     }

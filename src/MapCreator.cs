@@ -363,6 +363,7 @@ public class MapCreator : MonoBehaviour
 	
 	public void PlaceNormalTile(GameObject go)
 	{
+		LoadTiles();
 		AddGameObject(go,NormalTile,TileTypeEnum.Normal);
 	}
 	
@@ -394,6 +395,7 @@ public class MapCreator : MonoBehaviour
 		waypoint.TileType=tile;
 		waypoint.Position=go_waypoint.Position;
 		map.Waypoints.Add(waypoint);
+		map.Waypoints.Remove(go_waypoint);
 		// The old tile is destroyed only after its data has been read.
 		DestroyImmediate(go);		
 		return go_new;

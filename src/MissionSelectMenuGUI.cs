@@ -35,7 +35,7 @@ public class MissionSelectMenuGUI : InGameMenuGUI
 
     protected override void Save(SaveInfo save)
     {
-        var stats = GameObject.Find("PlayerStatsCampaignLoaded").GetComponent<PlayerCampaignStats>();
+        var stats = Player;
         // This saves the campaign data rather than a running battle, then returns to the menu page
         // instead of closing.
         Player.Saves.SavePosition(save, stats.Campaign);

@@ -66,7 +66,7 @@ public class SaveCollections
 
     public void SavePosition(SaveInfo save, Campaign campaign)
     {
-        PlayerCampaignStats stats = GameObject.Find("PlayerStatsCampaignLoaded").GetComponent<PlayerCampaignStats>();
+        PlayerCampaignStats stats = (PlayerCampaignStats)Object.FindObjectsOfType(typeof(PlayerCampaignStats))[0];
         Write(save, "Campaign - level " + campaign.Level, campaign, stats.Difficulty, null);
     }
 

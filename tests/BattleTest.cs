@@ -162,7 +162,8 @@ public class BattleTest
         Assert.True(tank.Stats.IsMoved);
     }
 
-    /// End turn: the bot moves toward the player's base, a weak tank goes to its base to repair, the bot ends its turn.
+    /// End turn: the bot moves toward the player's base, a weak tank goes to its base to repair, the bot ends its turn;
+    /// next turn the tank, weak again, repairs where it stands and the bot waits on it before its next action.
     [Fact]
     public void EndTurnLetsTheBotPlay()
     {
@@ -180,6 +181,12 @@ public class BattleTest
         Assert.False(G.Players[1].IsActive);
         Play.Click("Start turn");
         Assert.Equal(GameStatusEnum.Turn, G.Status);
+        GUI.Press("End turn");
+        Engine.Frame();
+        weak.Stats.CurrentStats = 2;
+        Engine.Frame();
+        Assert.True(weak.Stats.IsRepair);
+        Assert.Equal(BotStatusTurn.ActiveUnit, ((Bot)G.Players[1]).Status);
     }
 
     /// A bot unit with an enemy in its reach attacks it from where it stands.

@@ -122,7 +122,8 @@ public class MapAndDataTest
         Assert.Contains("Waypoint-X2-Z2", Targets(Tile("X1-Z2").LandNeighbours));
     }
 
-    /// PlaceNormalTile swaps a tile for a new one on the same spot; ClearMap then removes every tile.
+    /// PlaceNormalTile swaps a tile for a new one on the same spot, also from a creator that has not built the map;
+    /// ClearMap then removes every tile.
     [Fact]
     public void PlaceNormalTileAndClearMap()
     {
@@ -137,6 +138,11 @@ public class MapAndDataTest
         Assert.Equal(2, fresh.Z);
         Assert.Equal(TileTypeEnum.Normal, fresh.TileType);
         Assert.Equal(position, fresh.transform.position);
+        Assert.Equal(12, creator.map.Waypoints.Count);
+        MapCreator later = creator.gameObject.AddComponent<MapCreator>();
+        later.map = creator.map;
+        later.PlaceNormalTile(GameObject.Find("Waypoint-X1-Z1"));
+        Assert.Equal(12, creator.map.Waypoints.FindAll(w => w != null).Count);
         creator.ClearMap();
         Assert.Equal(0, creator.transform.childCount);
         Assert.Null(GameObject.Find("Waypoint-X1-Z1"));

@@ -35,6 +35,12 @@ public class MenusTest
         Assert.True(Play.Shows("Conquer wars"));
         foreach (string b in new[] { "Start new game", "Load game", "Credits", "Exit game" })
             Assert.True(Play.Button(b), b);
+        Rect r = GUI.Drawn.Find(b => b.Text == "Exit game").Rect;
+        Screen.width = 2048;
+        Engine.Frame();
+        Screen.width = 1024;
+        Engine.Frame();
+        Assert.Equal(r, GUI.Drawn.Find(b => b.Text == "Exit game").Rect);
     }
 
     [Fact]
@@ -122,6 +128,8 @@ public class MenusTest
         c.Upgrades[0].Rank = 1;
         Play.Click("Menu");
         Play.Click("Save game");
+        // A new game's stats object goes by this name.
+        GameObject.Find("PlayerStatsCampaignLoaded").name = "PlayerCampaignStats";
         Play.Click("- empty slot -");
         Assert.True(Play.Button("Save game"));
         Restart();
