@@ -103,9 +103,9 @@ public class BasicGUI : MonoBehaviour
 		int maxPerRow=(int)(width*GUIScale.widthScale/(fontSize-4));
 		
 		if (length<=maxPerRow) return 1;		
-		if (length >maxPerRow && length <=maxPerRow*2) return 1;		
-		if (length >maxPerRow && length <=maxPerRow*3) return 2;		
-		if (length >maxPerRow && length <=maxPerRow*4) return 3;
+		if (length >maxPerRow && length <=maxPerRow*2) return 2;		
+		if (length >maxPerRow && length <=maxPerRow*3) return 3;		
+		if (length >maxPerRow && length <=maxPerRow*4) return 4;
 		else return 4;		
 	}
 	
@@ -185,11 +185,11 @@ public class BasicGUI : MonoBehaviour
 	
 	#region Button Functions	
 	
-	public void Button(String id, int x, int y, int width, int height, Texture2D texture)
+	public bool Button(String id, int x, int y, int width, int height, Texture2D texture)
 	{
 		
 		Rect position = new Rect(x*GUIScale.widthScale, y*GUIScale.heightScale, width* GUIScale.widthScale, height *GUIScale.heightScale);
-		GUI.Button(position, texture);
+		return GUI.Button(position, texture);
 	}
 	
 	public bool Button(Rect rect, Texture2D caption,GUIStyle style)
@@ -278,10 +278,10 @@ public class BasicGUI : MonoBehaviour
 		return false;
 	}
 
-	public void Button(String id, int x, int y, int width, int height, string buttonText)
+	public bool Button(String id, int x, int y, int width, int height, string buttonText)
 	{
 		Rect position = new Rect(x*GUIScale.widthScale, y*GUIScale.heightScale, width* GUIScale.widthScale, height *GUIScale.heightScale);
-		GUI.Button(position, buttonText,Skin.button);	
+		return GUI.Button(position, buttonText,Skin.button);	
 	}
 
 	

@@ -71,7 +71,7 @@ public class DebugFile
 
     private string CompleteFileName()
     {
-        return Application.dataPath + dir + "/" + fileName + ".txt";
+        return Application.dataPath + dir + "/" + fileName;
     }
 
     /// <summary>

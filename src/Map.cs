@@ -98,7 +98,7 @@ public class Map : MonoBehaviour
 		// Any ID other than 1, 2 and 3 gets the last colour.
 		if (playerID==1 ) return Color.blue;
 		if (playerID==2 ) return Color.red;
-		if (playerID==3 ) return new Color(000,255f,03,1);
+		if (playerID==3 ) return new Color(0,1f,3/255f,1);
 		return new Color(255,248f,0,1);
 	}
 	
@@ -126,7 +126,7 @@ public class Map : MonoBehaviour
 	{
 		// Needs at least one waypoint. Waypoints[0] is the starting candidate whether or not it is
 		// occupied, so it is returned when every waypoint holds a unit.
-		float bestDistance=Vector3.Distance(position,waypointMap.Waypoints[0].Position);
+		float bestDistance=float.MaxValue;
 		Waypoint bestWaypoint =waypointMap.Waypoints[0];
 		
 		foreach (Waypoint w in waypointMap.Waypoints)
