@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class Bot : BasePlayer {
 
-    public PlayerMission player;
+    public PlayerMission Mission;
 
     /// <summary>
     /// Units for BOT actions
@@ -48,9 +48,9 @@ public class Bot : BasePlayer {
 	public BotUnit currentUnit;
 
     /// <summary>
-    /// Current unit target
+    /// Current action
     /// </summary>
-	private BotUnitAction currentUnitTarget;
+	private BotUnitAction currentAction;
 
     /// <summary>
     /// Game difficulty
@@ -260,7 +260,7 @@ public class Bot : BasePlayer {
             df.Log(string.Empty);
         }
 
-	    currentUnitTarget = new BotUnitAction();
+	    currentAction = new BotUnitAction();
         foreach(BotUnit u in Units)
         {
             foreach (BotUnitAction t in u.PossibleMoves)
@@ -270,7 +270,7 @@ public class Bot : BasePlayer {
                 {
                     priority = t.TotalPriority;
                     currentUnit = u;
-                    currentUnitTarget = t;
+                    currentAction = t;
                 }
             }
         }
@@ -292,12 +292,12 @@ public class Bot : BasePlayer {
             Status = BotStatusTurn.ActiveUnit;
             if (IsDebug)
             {
-                if (currentUnitTarget.ActionType == UnitActionCommandEnum.Move)
-                    df.Log("Vybiram jednotku  " + currentUnit.Unit.name + " s prioritou " + priority + " a akce " + currentUnitTarget.ActionType + " W " + currentUnitTarget.Waypoint);
+                if (currentAction.ActionType == UnitActionCommandEnum.Move)
+                    df.Log("Vybiram jednotku  " + currentUnit.Unit.name + " s prioritou " + priority + " a akce " + currentAction.ActionType + " W " + currentAction.Waypoint);
                 else
-                    df.Log("Vybiram jednotku  " + currentUnit.Unit.name + " s prioritou " + priority + " s cilem " + currentUnitTarget.Target.Unit.name + " W " + currentUnitTarget.Waypoint);
+                    df.Log("Vybiram jednotku  " + currentUnit.Unit.name + " s prioritou " + priority + " s cilem " + currentAction.Target.Unit.name + " W " + currentAction.Waypoint);
             }
-            currentUnit.ExecuteCommand(currentUnitTarget);
+            currentUnit.ExecuteCommand(currentAction);
         }
 
         #endregion
@@ -316,11 +316,11 @@ public class Bot : BasePlayer {
 		      continue;
             if (w.IsOccupyByAnotherTeam(TeamID))
 		    {
-                BotUnitTarget tr = new BotUnitTarget();
+                BotUnitTarget target = new BotUnitTarget();
                 if (w.Unit != null)
                 {
-                    tr.Unit = w.Unit;
-                    Targets.Add(tr);
+                    target.Unit = w.Unit;
+                    Targets.Add(target);
                 }
 		        continue;
 		    }
@@ -374,21 +374,21 @@ public class BotUnitTarget
     public void Calculate(DifficultyEnum difficulty, Bot bot)
     {
         b = bot;
-        CurrentAmmoStats tr = new CurrentAmmoStats();
+        CurrentAmmoStats weapon = new CurrentAmmoStats();
         // On Hard the enemy's highest damage is looked up with true; on other difficulties it is
         // looked up with false.
         if (difficulty == DifficultyEnum.Hard)
-            tr = Unit.Stats.HighestDamage(true);
+            weapon = Unit.Stats.HighestDamage(true);
         else
-            tr = Unit.Stats.HighestDamage(false);
+            weapon = Unit.Stats.HighestDamage(false);
 
         int dmg = 0;
         int range = 1;
         // A target without ammo counts as damage 1 at range 1.
-        if (!string.IsNullOrEmpty(tr.Letter))
+        if (!string.IsNullOrEmpty(weapon.Letter))
         {
-            dmg = tr.AmmoStats.Damage;
-            range = tr.AmmoStats.Ammo.MaxRange;
+            dmg = weapon.AmmoStats.Damage;
+            range = weapon.AmmoStats.Ammo.MaxRange;
         } else
         {
             dmg = 1;
@@ -396,18 +396,18 @@ public class BotUnitTarget
 
         // Weakly armored targets score far higher: armor 100 gives 500³ = 125,000,000, while armor
         // 300 gives 300³ = 27,000,000.
-        float a = (600 - Unit.Unit.Armor) * (600 - Unit.Unit.Armor) * (600 - Unit.Unit.Armor);
+        float armorRating = (600 - Unit.Unit.Armor) * (600 - Unit.Unit.Armor) * (600 - Unit.Unit.Armor);
         float xpPenalty = Unit.Stats.XPLevel / 20;
 
         // Example: damage 10, armor 100, full stats (factor 1) and range 2 give 10 × 125,000,000 ×
         // 1 / 1000 × 2 = 2,500,000.
-        AttackPriority = (dmg) * (a) * (CurrentStats) / 1000 * (range);
+        AttackPriority = dmg * armorRating * LossFactor / 1000 * range;
         AttackPriority = AttackPriority - xpPenalty*500;
         if (bot.IsDebug)
-            bot.df.Log("Priority " + AttackPriority+" --- "+Unit.name +" ---- XP "+Unit.Stats.XPLevel+" --- Current stats "+Unit.Stats.CurrentStats +" Armor rating "+a);
+            bot.df.Log("Priority " + AttackPriority+" --- "+Unit.name +" ---- XP "+Unit.Stats.XPLevel+" --- Current stats "+Unit.Stats.CurrentStats +" Armor rating "+armorRating);
     }
 
-    float CurrentStats
+    float LossFactor
     {
         get
         {

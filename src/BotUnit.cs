@@ -41,21 +41,21 @@ public class BotUnit
 	/// <summary>
 	/// Execute action
 	/// </summary>
-	/// <param name="target">Target.</param>
-	public void ExecuteCommand(BotUnitAction target)
+	/// <param name="action">Action.</param>
+	public void ExecuteCommand(BotUnitAction action)
 	{
 		// A plain Attack fires from the unit's current waypoint. Action types other than these
 		// three do nothing.
-		switch (target.ActionType)
+		switch (action.ActionType)
 		{
             case UnitActionCommandEnum.Attack:
-			Unit.AttackMove(Unit.Waypoint,target.Target);
+			Unit.AttackMove(Unit.Waypoint,action.Target);
 			break;
             case UnitActionCommandEnum.Move:
-			Unit.Move(target.Waypoint);
+			Unit.Move(action.Waypoint);
 			break;
             case UnitActionCommandEnum.MoveAttack:
-			Unit.AttackMove(target.Waypoint,target.Target);
+			Unit.AttackMove(action.Waypoint,action.Target);
 			break;
 		}
 	}
@@ -65,8 +65,7 @@ public class BotUnit
     /// </summary>
     public static BotUnit Prepare(BaseUnit unit, Bot bot)
     {
-        BotUnit botU = new BotUnit(unit, bot);
-        return botU;
+        return new BotUnit(unit, bot);
     }
 
     /// <summary>

@@ -2,58 +2,58 @@ using UnityEngine;
 
 public class BotUnitAttack
 {
-    private BotUnit unit;
+    private BotUnit botUnit;
 
     public BotUnitAttack(BotUnit Unit)
     {
-        unit = Unit;
+        botUnit = Unit;
     }
 
-    public void CalculateAttack(BotUnitAction target)
+    public void CalculateAttack(BotUnitAction action)
     {
         // Example: normalized priority 0.5 gives 80, not adjacent adds 80 for 160, and ammo damage
         // 12 makes 172. A direct attack scores 30 more than the same move-attack.
-        target.TotalPriority = CurrentTargetPriority(target)*100 + 30;
-        if (IsNeighbour(unit.Unit.Waypoint,target.Target.Unit))
-            target.TotalPriority -= 20;
+        action.TotalPriority = CurrentTargetPriority(action)*100 + 30;
+        if (IsNeighbour(botUnit.Unit.Waypoint,action.Target.Unit))
+            action.TotalPriority -= 20;
         else
-            target.TotalPriority += 80;
+            action.TotalPriority += 80;
 
-        AddDamageValue(target);
+        AddDamageValue(action);
     }
 
-    private void AddDamageValue(BotUnitAction target)
+    private void AddDamageValue(BotUnitAction action)
     {
-        target.TotalPriority += (target.Ammo).AmmoStats.Damage;
+        action.TotalPriority += action.Ammo.AmmoStats.Damage;
     }
 
-    public void CalculateMoveAttack(BotUnitAction target)
+    public void CalculateMoveAttack(BotUnitAction action)
     {
         // An occupied destination gets -100, which SelectUnit never picks.
-        if (target.Waypoint.Unit != null)
+        if (action.Waypoint.Unit != null)
         {
-            target.TotalPriority = -100;
+            action.TotalPriority = -100;
             return;
         }
 
-        target.TotalPriority = CurrentTargetPriority(target)*100;
+        action.TotalPriority = CurrentTargetPriority(action)*100;
 
-        if (IsNeighbour(target.Waypoint, target.Target.Unit))
-            target.TotalPriority -= 20;
+        if (IsNeighbour(action.Waypoint, action.Target.Unit))
+            action.TotalPriority -= 20;
         else
-            target.TotalPriority += 80;
-        AddDamageValue(target);
+            action.TotalPriority += 80;
+        AddDamageValue(action);
     }
 
 
     /// <summary>
     /// Every attacked unit must be in this frame's Bot.Targets, or this throws.
     /// </summary>
-    float CurrentTargetPriority(BotUnitAction t)
+    float CurrentTargetPriority(BotUnitAction action)
     {
-        foreach (BotUnitTarget target in unit.Bot.Targets)
+        foreach (BotUnitTarget target in botUnit.Bot.Targets)
         {
-            if (target.Unit == t.Target.Unit)
+            if (target.Unit == action.Target.Unit)
                 return target.AttackPriority;
         }
         throw new System.Exception("Incorrect target!");

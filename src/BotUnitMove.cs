@@ -48,8 +48,8 @@ public class BotUnitMove
     /// <summary>
     /// Calculate priority for move mode
     /// </summary>
-    /// <param name="target"></param>
-    public void MoveCalculation(BotUnitAction target)
+    /// <param name="action"></param>
+    public void MoveCalculation(BotUnitAction action)
     {
         int score = 0;
         // Without a path, move actions keep their current TotalPriority.
@@ -60,9 +60,9 @@ public class BotUnitMove
             // Each path step adds 5, so an empty destination at the third step scores 15 + 20 =
             // 35. Destinations farther along the path score higher.
             score += 5;
-            if (w == target.Waypoint && w.Unit == null)
+            if (w == action.Waypoint && w.Unit == null)
             {
-                target.TotalPriority = score + 20;
+                action.TotalPriority = score + 20;
                 break;
             }
         }
@@ -71,7 +71,7 @@ public class BotUnitMove
     /// <summary>
     /// Predict refill
     /// </summary>
-    public bool EvaluateRefill(BotUnit unit)
+    public bool EvaluateRefill(BotUnit botUnit)
     {
         #region Check terminal on current position
 
@@ -93,7 +93,7 @@ public class BotUnitMove
         Waypoint original = Unit.Waypoint;
         #region Check all moves for repair
 
-        foreach (BotUnitAction action in unit.PossibleMoves)
+        foreach (BotUnitAction action in botUnit.PossibleMoves)
         {
             if (action.ActionType != UnitActionCommandEnum.Move)
                 continue;
@@ -107,7 +107,7 @@ public class BotUnitMove
             if (Unit.CanRefill)
             {
                 //Can go for repair and go back
-                Bot.currentUnit = unit;
+                Bot.currentUnit = botUnit;
                 // ActiveUnit makes Update wait for the repair move to finish.
                 Bot.Status = BotStatusTurn.ActiveUnit;
                 Unit.Stats.StartRepair();
@@ -149,10 +149,10 @@ public class BotUnitMove
 			// Only enemies this unit can attack, and is at least as fast as, are chased.
 			if (Unit.Stats.CanAttackTarget(target.Unit,Unit.Stats.TargetType) && Unit.Unit.MovementSpeed >= target.Unit.Unit.MovementSpeed)
             {
-                BotUnitMoveTarget a = new BotUnitMoveTarget();
-                a.Priority = target.AttackPriority;
-                a.Waypoint = target.Unit.Waypoint;
-                MoveTargets.Add(a);
+                BotUnitMoveTarget moveTarget = new BotUnitMoveTarget();
+                moveTarget.Priority = target.AttackPriority;
+                moveTarget.Waypoint = target.Unit.Waypoint;
+                MoveTargets.Add(moveTarget);
             }
         }
 
@@ -177,7 +177,6 @@ public class BotUnitMove
     private void FindMoveTarget()
     {
         CurrentTarget = new BotUnitMoveTarget();
-        int ignoreCount = 0;
         foreach (BotUnitMoveTarget m in MoveTargets)
         {
             // Units that ignore move commands drop every goal more than 5 waypoints away, commands
@@ -188,7 +187,6 @@ public class BotUnitMove
                 if (waypoints.Count > 5)
                 {
                     m.Priority = 0;
-                    ignoreCount++;
                     continue;
                 }
             }
@@ -208,18 +206,18 @@ public class BotUnitMove
         int x = 0;
         int z = 0;
         if (Bot.IsDebug)
-            Bot.df.Log("Move commands " + Bot.player.MoveCommands.Count);
+            Bot.df.Log("Move commands " + Bot.Mission.MoveCommands.Count);
         // Only the first active command matching the unit's target type is used.
-        foreach (BotCommand botC in Bot.player.MoveCommands)
+        foreach (BotCommand command in Bot.Mission.MoveCommands)
         {
-            if (!botC.IsActive)
+            if (!command.IsActive)
                 continue;
-            if (!Unit.IsSimilarTargetType(botC.TargetType))
+            if (!Unit.IsSimilarTargetType(command.TargetType))
                 continue;
             else
             {
-                x = botC.PosX;
-                z = botC.PosZ;
+                x = command.PosX;
+                z = command.PosZ;
                 break;
             }
         }
@@ -227,11 +225,10 @@ public class BotUnitMove
         if (x == 0 || z == 0 )
             return;
 
-        Waypoint target = Bot.gm.map.waypointMap.Waypoint(x, z);
-        BotUnitMoveTarget a = new BotUnitMoveTarget();
-        a.Waypoint = target;
-        a.Priority = 5;
-        MoveTargets.Add(a);
+        BotUnitMoveTarget moveTarget = new BotUnitMoveTarget();
+        moveTarget.Waypoint = Bot.gm.map.waypointMap.Waypoint(x, z);
+        moveTarget.Priority = 5;
+        MoveTargets.Add(moveTarget);
     }
 }
 

@@ -44,7 +44,7 @@ public class GameController : MonoBehaviour
             bot.PlayerID = entry.PlayerID;
             bot.TeamID = entry.TeamID;
             bot.Difficulty = stats.Difficulty;
-            bot.player = entry;
+            bot.Mission = entry;
             bot.Prepare();
             AddPlayer(bot);
         }
