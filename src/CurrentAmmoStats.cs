@@ -18,26 +18,26 @@ public class CurrentAmmoStats
 		if(CurrentAmount <= 0)
 			return false;
 		
-		bool b = false;
+		bool isListed = false;
 
-		foreach(var a in AmmoStats.Ammo.PossibleTargets)
+		foreach(var target in AmmoStats.Ammo.PossibleTargets)
 		{
-			if(a.PossibleTarget == targetType)
-				b = true;
+			if(target.PossibleTarget == targetType)
+				isListed = true;
 		}
 
-		if(!b)
+		if(!isListed)
 			return false;
 
-		b = false;
+		isListed = false;
 		
-		foreach(var a in AmmoStats.Ammo.ShootFrom)
+		foreach(var target in AmmoStats.Ammo.ShootFrom)
 		{
-			if(a.PossibleTarget == attacker)
-				b = true;
+			if(target.PossibleTarget == attacker)
+				isListed = true;
 		}
 		
-		if(!b)
+		if(!isListed)
 			return false;
 
 		if(distance >= AmmoStats.Ammo.MinRange && distance <= AmmoStats.Ammo.MaxRange)
@@ -47,7 +47,7 @@ public class CurrentAmmoStats
 	}
 
 	/// <summary>
-	/// Same checks as the ranged overload but without distance, for asking whether a weapon could
+	/// Same checks as the ranged overload but without distance, for asking whether target weapon could
 	/// ever hit this target.
 	/// </summary>
 	public bool CanAttack(TargetTypeEnum targetType,TargetTypeEnum attacker)
@@ -55,20 +55,20 @@ public class CurrentAmmoStats
 		if(CurrentAmount <= 0)
 			return false;
 		
-		bool b = false;
+		bool isListed = false;
 		
-		foreach(var a in AmmoStats.Ammo.PossibleTargets)
+		foreach(var target in AmmoStats.Ammo.PossibleTargets)
 		{
-			if(a.PossibleTarget == targetType)
-				b = true;
+			if(target.PossibleTarget == targetType)
+				isListed = true;
 		}
 		
-		if(!b)
+		if(!isListed)
 			return false;
 		
-		foreach(var a in AmmoStats.Ammo.ShootFrom)
+		foreach(var target in AmmoStats.Ammo.ShootFrom)
 		{
-			if(a.PossibleTarget == attacker)
+			if(target.PossibleTarget == attacker)
 				return true;
 		}
 		

@@ -24,11 +24,11 @@ public class CurrentUnitsStats
 	[XmlIgnore]
 	public BasePlayer						player;	
 
-	public void Init(UnitXML unit,BaseUnit unitGO)
+	public void Init(UnitXML unit,BaseUnit baseUnit)
 	{
 		XPLevel = 1;
 		InitAmmo(unit);
-		IsIgnoreMoveCommand = unitGO.IsIgnoreMoveCommand;
+		IsIgnoreMoveCommand = baseUnit.IsIgnoreMoveCommand;
 		TargetType = unit.TargetType;
 	}
 

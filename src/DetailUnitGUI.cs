@@ -105,8 +105,8 @@ public class DetailUnitGUI
         gui.DrawTexture(new Rect(startX - 35, basicHeight, 100, 100), unit.Unit.Icon);
         gui.Label(startX + 80, basicHeight, 110, 40, unit.Unit.Name, gui.Skin.customStyles[3]);
         // The black square is drawn first, as the background behind the rank texture.
-        gui.DrawTexture(startX + 200, gui.ScreenHeight - 110, 40, 40, gui.Black);
-        gui.DrawTexture(startX + 200, gui.ScreenHeight - 110, 40, 40, RankByID((unit.Stats.XPLevel)));
+        gui.DrawTexture(startX + 200, basicHeight, 40, 40, gui.Black);
+        gui.DrawTexture(startX + 200, basicHeight, 40, 40, RankByID(unit.Stats.XPLevel));
 
         Rect r;
         if (unit.Stats.IsRepair)
@@ -232,18 +232,18 @@ public class DetailUnitGUI
             gui.Label(basic + 50, pos + 80, w, 30, "Range: " + ammo.AmmoStats.Ammo.MinRange + " - " + ammo.AmmoStats.Ammo.MaxRange);
             gui.Label(basic + 50, pos + 115, w, 30, "Amount: " + ammo.CurrentAmount + " / " + ammo.AmmoStats.MaximumAmount);
             gui.Label(basic + 50, pos + 150, 100, 30, "Targets:");
-            float posicija = basic + 150;
+            float iconX = basic + 150;
             foreach (AmmoTarget t in ammo.AmmoStats.Ammo.PossibleTargets)
             {
                 switch (t.PossibleTarget)
                 {
-                    case TargetTypeEnum.Air: gui.DrawTexture(posicija, pos + 150, 30, 30, Airplane); break;
-                    case TargetTypeEnum.Land: gui.DrawTexture(posicija, pos + 150, 30, 30, Tank); break;
-                    case TargetTypeEnum.Navy: gui.DrawTexture(posicija, pos + 150, 30, 30, Ship); break;
-                    case TargetTypeEnum.Submarine: gui.DrawTexture(posicija, pos + 150, 30, 30, Submarine); break;
+                    case TargetTypeEnum.Air: gui.DrawTexture(iconX, pos + 150, 30, 30, Airplane); break;
+                    case TargetTypeEnum.Land: gui.DrawTexture(iconX, pos + 150, 30, 30, Tank); break;
+                    case TargetTypeEnum.Navy: gui.DrawTexture(iconX, pos + 150, 30, 30, Ship); break;
+                    case TargetTypeEnum.Submarine: gui.DrawTexture(iconX, pos + 150, 30, 30, Submarine); break;
                 }
                 // The position advances even for a target type with no case, which leaves a gap.
-                posicija += 40;
+                iconX += 40;
             }
             pos += 190;
         }

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GUIScale : MonoBehaviour
 {
-	private float screenWidth;
+	private float designWidth;
 	
-	private float screenHeight;
+	private float designHeight;
 	
 	public static float widthScale=1;
 	
@@ -12,8 +12,8 @@ public class GUIScale : MonoBehaviour
 	
 	void Start()
 	{
-		screenWidth=1024;
-		screenHeight=768;
+		designWidth=1024;
+		designHeight=768;
 		Recalculate();
 	}
 	
@@ -21,8 +21,8 @@ public class GUIScale : MonoBehaviour
 	{
 		// Each scale is real size over design size. For example, a 1920 wide screen gives
 		// 1920/1024 = 1.875. It is rechecked every frame.
-		widthScale = (float)Screen.width/(float)screenWidth;		
-		heightScale = (float)Screen.height/(float)screenHeight;		
+		widthScale = (float)Screen.width/designWidth;		
+		heightScale = (float)Screen.height/designHeight;		
 	}
 	
 	

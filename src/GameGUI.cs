@@ -12,7 +12,7 @@ public class GameGUI : BasicGUI
 	public GameController gameController;
 	public GameCamera gameCamera;
 	private Texture2D Background;
-	private bool isFirstMissionInfo;
+	private bool isMissionInfoSeen;
 	private DetailUnitGUI unitGUI;
 	public InGameMenuGUI menuGUI;
 
@@ -190,14 +190,14 @@ public class GameGUI : BasicGUI
 		Label((ScreenWidth/2)-140, yPos, 335, 40, "Defeat conditions");
 		yPos += 40;
 
-		bool isFirst = false;
+		bool isFirstListed = false;
 		foreach (DefeatCondition dc in gameManager.map.mission.DefeatConditions)
 		{
 			// The first defeat condition is prefixed "- " and each later one "OR ", so the list
 			// reads as alternatives.
-			if (!isFirst)
+			if (!isFirstListed)
 			{
-				isFirst = true;
+				isFirstListed = true;
 				Label((ScreenWidth/2)-140, yPos, 350, 40, "- " + dc.Description(gameManager));
 			}
 			else
@@ -221,14 +221,14 @@ public class GameGUI : BasicGUI
 			// The first OK goes to StartTurn, which shows the turn banner. After that the flag
 			// stays set, so reopening the briefing from the "Mission" button returns straight to
 			// Turn.
-			if (isFirstMissionInfo)
+			if (isMissionInfoSeen)
 			{
 				gameManager.Status = GameStatusEnum.Turn;
 			}
 			else
 			{
 				gameManager.Status = GameStatusEnum.StartTurn;
-				isFirstMissionInfo = true;
+				isMissionInfoSeen = true;
 			}
 		}
 	}

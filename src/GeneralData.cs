@@ -11,9 +11,8 @@ public class GeneralData
 
     public GeneralData()
     {
-        // Storage.Load must return a list of the matching type, or the cast throws.
-        Units = (List<UnitXML>)Storage.Load(new UnitXML());
-		Ammo = (List<AmmoXML>)Storage.Load(new AmmoXML());
+        Units = Storage.Load(new UnitXML());
+		Ammo = Storage.Load(new AmmoXML());
     }
 
     /// <summary>
