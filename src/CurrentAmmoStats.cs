@@ -47,7 +47,7 @@ public class CurrentAmmoStats
 	}
 
 	/// <summary>
-	/// Same checks as the ranged overload but without distance, for asking whether target weapon could
+	/// Same checks as the ranged overload but without distance, for asking whether a weapon could
 	/// ever hit this target.
 	/// </summary>
 	public bool CanAttack(TargetTypeEnum targetType,TargetTypeEnum attacker)

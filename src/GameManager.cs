@@ -111,7 +111,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void LoadDefaultUnits()
     {
-        int j = 0;
         foreach (GameObject gameObject in GameObjects)
         {
             BaseUnit unit = gameObject.GetComponent<BaseUnit>();
@@ -119,7 +118,6 @@ public class GameManager : MonoBehaviour
                 continue;
             if (PlayerStats.IsForThisDifficulty(unit.Difficulty) || unit.PlayerID == 1)
             {
-                j++;
                 AddUnitToPlayer(unit);
             }
             else
@@ -200,22 +198,22 @@ public class GameManager : MonoBehaviour
         // units. The effects then copy the new facing.
         CurrentPlayer.UnitManager.CalculateBattle(this);
         Vector3 pos;
-        GameObject gg;
+        GameObject gunEffect;
 
-        gg = (GameObject)Instantiate(map.GunEffect);
+        gunEffect = (GameObject)Instantiate(map.GunEffect);
         pos = CurrentPlayer.UnitManager.attacker.transform.position;
         // Effects are raised 2 units above the unit's position.
         pos.y += 2;
-        gg.transform.position = pos;
-        gg.transform.rotation = CurrentPlayer.UnitManager.attacker.transform.rotation;
+        gunEffect.transform.position = pos;
+        gunEffect.transform.rotation = CurrentPlayer.UnitManager.attacker.transform.rotation;
         
         if (CurrentPlayer.UnitManager.unitDamage.IsDefenderShooting)
         {
-            gg = (GameObject)Instantiate(map.GunEffect);
+            gunEffect = (GameObject)Instantiate(map.GunEffect);
             pos = CurrentPlayer.UnitManager.unitTarget.Unit.transform.position;
             pos.y += 2;
-            gg.transform.position = pos;
-            gg.transform.rotation = CurrentPlayer.UnitManager.unitTarget.Unit.transform.rotation;
+            gunEffect.transform.position = pos;
+            gunEffect.transform.rotation = CurrentPlayer.UnitManager.unitTarget.Unit.transform.rotation;
         }
     }
 
@@ -396,13 +394,12 @@ public class GameManager : MonoBehaviour
         return false;
     }
 
-    public List<int> TeamMembers(int playerID)
+    public List<int> TeamMembers(int teamID)
     {
         List<int> members = new List<int>();
         foreach (BasePlayer item in Players)
         {
-            // The argument is compared with TeamID, not PlayerID.
-            if (item.TeamID == playerID)
+            if (item.TeamID == teamID)
                 members.Add(item.PlayerID);
         }
         return members;

@@ -9,7 +9,7 @@ public class InGameMenuGUI
 	public float PosX;
     protected BasicGUI gui;
 
-    protected PlayerCampaignStats Player;
+    protected PlayerCampaignStats PlayerStats;
 
 	public MenuStatusEnum Status;
 	public bool IsMenuClosed;
@@ -22,7 +22,7 @@ public class InGameMenuGUI
 		PosX = gui.ScreenWidth / 2 - 250;
 		Status = MenuStatusEnum.None;
 
-		Player = player;
+		PlayerStats = player;
 		// Overwrites any save collection the player already had with one freshly loaded from
 		// storage.
 		player.Saves = new SaveCollections();
@@ -111,15 +111,15 @@ public class InGameMenuGUI
 
 		// The autosave gets its own button only when one exists. It is listed before the numbered
 		// slots.
-		if(Player.Saves.IsAutoSave)
+		if(PlayerStats.Saves.IsAutoSave)
 		{
 	    		if(IsButtonPressed(" - AUTOSAVE - "))
 	    		{
-	    			Load(Player.Saves.AutoSave);
+	    			Load(PlayerStats.Saves.AutoSave);
 	    		}
 		}
 
-        foreach (var save in Player.Saves.SavePositions)
+        foreach (var save in PlayerStats.Saves.SavePositions)
         {
             // Slots with ID 0 are never listed here or in SaveGame.
             if (save.ID == 0)
@@ -150,9 +150,8 @@ public class InGameMenuGUI
         // The loading screen is raised before the load starts, so it covers the change.
         gui.loadingScreen.IsLoading = true;
 
-        var stats = Player;
         saveInfo.Load();
-        stats.LoadGame(saveInfo.SaveContent);
+        PlayerStats.LoadGame(saveInfo.SaveContent);
     }
 
     private void SaveGame()
@@ -164,7 +163,7 @@ public class InGameMenuGUI
             Status = MenuStatusEnum.Menu;
         }
 
-        foreach (var save in Player.Saves.SavePositions)
+        foreach (var save in PlayerStats.Saves.SavePositions)
         {
             if (save.ID == 0)
             {
@@ -209,14 +208,14 @@ public class InGameMenuGUI
 
 	protected virtual void Delete(SaveInfo save)
 	{
-		Player.Saves.Delete(save);
+		PlayerStats.Saves.Delete(save);
 	}
 
     protected virtual void Save(SaveInfo save)
     {
 		var game = GameObject.Find("Game").GetComponent<GameManager>();
 
-		Player.Saves.SavePosition(save, game);
+		PlayerStats.Saves.SavePosition(save, game);
     }
 
 	private void Options()
@@ -264,11 +263,11 @@ public class InGameMenuGUI
         string borderText;
         if (game.Settings.IsBorder)
         {
-            borderText = "Border :" +"On";
+            borderText = "Border :On";
         }
         else
         {
-            borderText = "Border :" + "Off";            
+            borderText = "Border :Off";            
         }
 
         gui.Label(HalfLabelMenu, borderText);

@@ -14,7 +14,7 @@ public class IntroScene : BasicGUI
     public GameObject SecondParticle;
     public GameObject Explosion;
     private float waitingTimer = 0.1f;
-    Vector3 explosion = new Vector3(149, 23, 204);
+    Vector3 explosionPosition = new Vector3(149, 23, 204);
 
     List<string> Messages;
     bool IsExplosion;
@@ -53,8 +53,8 @@ public class IntroScene : BasicGUI
                 // The explosion appears once, while the fourth message is shown.
                 if(index == 3  && !IsExplosion)
                 {
-                    GameObject a = (GameObject)Instantiate(Explosion);
-                    a.transform.position = explosion;
+                    GameObject explosionObject = (GameObject)Instantiate(Explosion);
+                    explosionObject.transform.position = explosionPosition;
                     IsExplosion = true;
                 }
                 currentTimer += Time.deltaTime;

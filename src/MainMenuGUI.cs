@@ -20,7 +20,7 @@ public class MainMenuGUI : InGameMenuGUI
 
 		if (IsButtonPressed("Start new game"))
 		{
-			Player.StartNewGame();
+			PlayerStats.StartNewGame();
 			gui.loadingScreen.IsLoading = true;
 		}
 

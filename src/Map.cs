@@ -41,7 +41,7 @@ public class Map : MonoBehaviour
 	/// </summary>
 	public void Prepare()
 	{
-		waypointMap = (WaypointMap)GetComponent<WaypointMap>();
+		waypointMap = GetComponent<WaypointMap>();
 		
 		
 		HexMarker =(GameObject)Resources.Load("Marker/HexMarker");
@@ -57,7 +57,7 @@ public class Map : MonoBehaviour
 
 		// Must run before the pathfinder takes the waypoint list, because it refreshes the map and
 		// resets each waypoint's map link and visibility list.
-		DetermineBounds();
+		PrepareWaypoints();
 		
 		
 		pathFinder = new PathFinder();
@@ -103,14 +103,14 @@ public class Map : MonoBehaviour
 	}
 	
 	
-	void DetermineBounds()
+	void PrepareWaypoints()
 	{
 		waypointMap.RefreshMap();
 		
-		foreach (Waypoint p in waypointMap.Waypoints)
+		foreach (Waypoint w in waypointMap.Waypoints)
 		{
-			p.map=this;
-			p.PlayerSeeMe=new List<int>() {};
+			w.map=this;
+			w.PlayerSeeMe=new List<int>() {};
 			
 		}
 		
@@ -151,15 +151,15 @@ public class Map : MonoBehaviour
 	public void CalculateViewRange(int playerID)
 	{		
 		// Owned tiles are shown. Other tiles are hidden only when fog of war is on.
-		bool IsFirstPlayer=gameManager.IsFirstTeam(playerID);
+		bool isFirstTeam=gameManager.IsFirstTeam(playerID);
 		foreach (Waypoint w in waypointMap.Waypoints) {			
 			
 			if (w.OwnerID==playerID) 
-				w.Show(IsFirstPlayer,playerID); 
+				w.Show(isFirstTeam,playerID); 
 			else 
 			{
 				if (gameManager.PlayerStats.Campaign.Settings.IsFogOfWar)
-					w.Hide(IsFirstPlayer, playerID);
+					w.Hide(isFirstTeam, playerID);
 			}
 		}
 		// Runs after hiding, so what the player's units see is not hidden again.
@@ -175,7 +175,7 @@ public class Map : MonoBehaviour
 	}
 
 	/// <summary>
-	/// First Hide applies in very beginning of the mission and hides all waypoint rares that are blue
+	/// First Hide applies in very beginning of the mission and covers every waypoint with fog of war
 	/// </summary>
 	public void FirstHide()
 	{
@@ -211,15 +211,15 @@ public class Map : MonoBehaviour
 		// This pass claims only unowned tiles, so on overlap the player earlier in Players wins.
 		foreach (BasePlayer player in gameManager.Players)
 		{
-			foreach (BaseUnit b in player.UnitManager.Units)
+			foreach (BaseUnit unit in player.UnitManager.Units)
 			{
-				if (b.Waypoint.OwnerID==0)
+				if (unit.Waypoint.OwnerID==0)
 				{
-					b.Waypoint.OwnerID=player.PlayerID;
+					unit.Waypoint.OwnerID=player.PlayerID;
 				}
 				
 			
-				foreach (WaypointConnection connection in b.Waypoint.AirNeighbours)
+				foreach (WaypointConnection connection in unit.Waypoint.AirNeighbours)
 				{
 					if (connection.Target.OwnerID==0)
 						connection.Target.OwnerID=player.PlayerID;
@@ -231,13 +231,13 @@ public class Map : MonoBehaviour
 		
 		// Players[0] then takes its unit tiles and their air neighbours unconditionally,
 		// overriding the first pass.
-		BasePlayer p =gameManager.Players[0];
-		foreach (BaseUnit b in p.UnitManager.Units)
+		BasePlayer firstPlayer =gameManager.Players[0];
+		foreach (BaseUnit unit in firstPlayer.UnitManager.Units)
 		{
-			b.Waypoint.OwnerID=p.PlayerID;
-			foreach (WaypointConnection connection in b.Waypoint.AirNeighbours)
+			unit.Waypoint.OwnerID=firstPlayer.PlayerID;
+			foreach (WaypointConnection connection in unit.Waypoint.AirNeighbours)
 			{
-				connection.Target.OwnerID=p.PlayerID;
+				connection.Target.OwnerID=firstPlayer.PlayerID;
 			}
 		}
 	}

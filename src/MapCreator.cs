@@ -52,11 +52,11 @@ public class MapCreator : MonoBehaviour
 	public void ClearMap ()
 	{
 		
-		GameObject[]gos = GameObjects;
+		int passCount = GameObjects.Length;
 		
 		// Each pass rescans and destroys one child. The pass count is the number of objects in the
 		// scene at the start, which is never less than the number of children.
-		for (int b=gos.Length, a=0; a<b;a++)
+		for (int pass=0; pass<passCount; pass++)
 		{
 			
 			foreach (GameObject go in GameObjects)
@@ -155,14 +155,14 @@ public class MapCreator : MonoBehaviour
 		// Borders sit at height 25. This changes the field, not a copy.
 		LeftMinCorner.y=25;
 		
-		GameObject go =(GameObject)Resources.Load("Misc/Border");
+		GameObject borderPrefab =(GameObject)Resources.Load("Misc/Border");
 		
 		
-		float SizeZ =RightTopCorner.z-LeftMinCorner.z;
-		float SizeX = RightTopCorner.x-LeftMinCorner.x;
+		float lengthZ =RightTopCorner.z-LeftMinCorner.z;
+		float lengthX = RightTopCorner.x-LeftMinCorner.x;
 		
 		
-		GameObject border= (GameObject)Instantiate(go);
+		GameObject border= (GameObject)Instantiate(borderPrefab);
 		
 		Vector3 borderPos=LeftMinCorner;
 		borderPos.x-=0.5f;
@@ -172,37 +172,37 @@ public class MapCreator : MonoBehaviour
 		border.transform.position = borderPos;
 		
 		// A thin bar stretched along Z to the map depth plus 2.
-		border.transform.localScale =new Vector3(0.5f,0.5f,SizeZ+2);
+		border.transform.localScale =new Vector3(0.5f,0.5f,lengthZ+2);
 		
 		border.transform.position=borderPos;
 		
 		border.transform.parent=borders.transform;
 		
 		
-		border= (GameObject)Instantiate(go);		
+		border= (GameObject)Instantiate(borderPrefab);		
 		borderPos=LeftMinCorner;
 		borderPos.x+=0.5f+RightTopCorner.x+halfDistanceX;
 		borderPos.z = LeftMinCorner.z +(RightTopCorner.z-LeftMinCorner.z)/2;
 		border.transform.position = borderPos;		
-		border.transform.localScale =new Vector3(0.5f,0.5f,SizeZ+2);		
+		border.transform.localScale =new Vector3(0.5f,0.5f,lengthZ+2);		
 		border.transform.position=borderPos;	
 		border.transform.parent=borders.transform;
 		
-		border= (GameObject)Instantiate(go);
+		border= (GameObject)Instantiate(borderPrefab);
 		borderPos=LeftMinCorner;
 		borderPos.x+=(LeftMinCorner.x+(RightTopCorner.x-LeftMinCorner.x)/2)+2.5f;
 		borderPos.z-=0.75f;
 		border.transform.position = borderPos;		
-		border.transform.localScale =new Vector3(SizeX+1,0.5f,0.5f);		
+		border.transform.localScale =new Vector3(lengthX+1,0.5f,0.5f);		
 		border.transform.position=borderPos;	
 		border.transform.parent=borders.transform;
 		
-		border= (GameObject)Instantiate(go);
+		border= (GameObject)Instantiate(borderPrefab);
 		borderPos=LeftMinCorner;
 		borderPos.x+=(LeftMinCorner.x+(RightTopCorner.x-LeftMinCorner.x)/2)+2.5f;
 		borderPos.z=RightTopCorner.z+0.75f;
 		border.transform.position = borderPos;		
-		border.transform.localScale =new Vector3(SizeX+1,0.5f,0.5f);		
+		border.transform.localScale =new Vector3(lengthX+1,0.5f,0.5f);		
 		border.transform.position=borderPos;	
 		border.transform.parent=borders.transform;
 		
@@ -364,14 +364,14 @@ public class MapCreator : MonoBehaviour
 	public void PlaceNormalTile(GameObject go)
 	{
 		LoadTiles();
-		AddGameObject(go,NormalTile,TileTypeEnum.Normal);
+		ReplaceTile(go,NormalTile,TileTypeEnum.Normal);
 	}
 	
 	/// <summary>
 	/// Replaces a tile with a new one of the given type, keeping its grid position, parity and
 	/// neighbour data. Returns null for anything that is not a waypoint.
 	/// </summary>
-	private GameObject AddGameObject(GameObject go, GameObject source,TileTypeEnum tile)
+	private GameObject ReplaceTile(GameObject go, GameObject source,TileTypeEnum tileType)
 	{
 		if (go==null || go.GetComponent<Waypoint>()==null)
 		{
@@ -380,25 +380,25 @@ public class MapCreator : MonoBehaviour
 		
 		LoadTiles();
 		
-		GameObject go_new =(GameObject)Instantiate(source,go.transform.position,rot);
-		go_new.transform.localScale = new Vector3(1.7f,1.7f,1.7f);
+		GameObject newTile =(GameObject)Instantiate(source,go.transform.position,rot);
+		newTile.transform.localScale = new Vector3(1.7f,1.7f,1.7f);
 		
-		go_new.transform.parent=this.transform;
+		newTile.transform.parent=this.transform;
 		
-		Waypoint go_waypoint = go.GetComponent<Waypoint>();
+		Waypoint oldWaypoint = go.GetComponent<Waypoint>();
 		
-		Waypoint waypoint = go_new.AddComponent<Waypoint>();
-		waypoint.X=go_waypoint.X;
-		waypoint.Z=go_waypoint.Z;
-		waypoint.LandNeighbours= go_waypoint.LandNeighbours;
-		waypoint.IsOdd=go_waypoint.IsOdd;
-		waypoint.TileType=tile;
-		waypoint.Position=go_waypoint.Position;
+		Waypoint waypoint = newTile.AddComponent<Waypoint>();
+		waypoint.X=oldWaypoint.X;
+		waypoint.Z=oldWaypoint.Z;
+		waypoint.LandNeighbours= oldWaypoint.LandNeighbours;
+		waypoint.IsOdd=oldWaypoint.IsOdd;
+		waypoint.TileType=tileType;
+		waypoint.Position=oldWaypoint.Position;
 		map.Waypoints.Add(waypoint);
-		map.Waypoints.Remove(go_waypoint);
+		map.Waypoints.Remove(oldWaypoint);
 		// The old tile is destroyed only after its data has been read.
 		DestroyImmediate(go);		
-		return go_new;
+		return newTile;
 	}
 	
 }

@@ -11,7 +11,7 @@ public class MissionSelectGUI : BasicGUI
 	private MissionSelectMenuGUI menuGUI;
     private MissionSelectStatusEnum Status;
     private int buttonIndex;
-    private PlayerCampaignStats Player;
+    private PlayerCampaignStats PlayerStats;
     private MissionXML mission;
 
     private List<RankTexture> Ranks;
@@ -32,14 +32,14 @@ public class MissionSelectGUI : BasicGUI
 
 		Background = (Texture2D) Resources.Load("GUI/BoxBG");
 		
-		Player = stats.GetComponent<PlayerCampaignStats>();
+		PlayerStats = stats.GetComponent<PlayerCampaignStats>();
 
-	    // Prepare runs PrepareGUI, which needs Player, so Player must be assigned first.
+	    // Prepare runs PrepareGUI, which needs PlayerStats, so PlayerStats must be assigned first.
 	    Prepare();
 
         Status = MissionSelectStatusEnum.Mission;
-        mission = Player.Campaign.CurrentMission;
-		foreach (var coreUnit in Player.Campaign.CoreUnits)
+        mission = PlayerStats.Campaign.CurrentMission;
+		foreach (var coreUnit in PlayerStats.Campaign.CoreUnits)
 		{
 			coreUnit.Unit = Storage.LoadById<UnitXML>(coreUnit.ID, new UnitXML());
 		}
@@ -67,15 +67,15 @@ public class MissionSelectGUI : BasicGUI
 		sw.WindowCode = "UPGRADES";
 		Windows.Add(sw);
 
-		Player.Campaign.PrepareUpgrades();
+		PlayerStats.Campaign.PrepareUpgrades();
 	    gameObject.AddComponent<AudioSource>();
-        gameObject.audio.volume = Player.Campaign.Settings.CalculateVolume(Player.Campaign.Settings.SoundVolume);
+        gameObject.audio.volume = PlayerStats.Campaign.Settings.CalculateVolume(PlayerStats.Campaign.Settings.SoundVolume);
 	}
 
     protected override void PrepareGUI()
     {
         menuGUI = new MissionSelectMenuGUI();
-        menuGUI.Prepare(this, Player);
+        menuGUI.Prepare(this, PlayerStats);
         menuGUI.Status = MenuStatusEnum.Menu;
         menuGUI.PosX = 40;
     }
@@ -95,13 +95,13 @@ public class MissionSelectGUI : BasicGUI
 		{
 			if (Input.GetKeyDown(KeyCode.N))
 			{
-				Player.Campaign.Level++;
+				PlayerStats.Campaign.Level++;
 				Application.LoadLevel(1);			
 			}
 
 			if(Input.GetKeyDown(KeyCode.C))
 			{
-				Player.Campaign.Credits += 5000;
+				PlayerStats.Campaign.Credits += 5000;
 			}
 		}
 	}
@@ -199,16 +199,16 @@ public class MissionSelectGUI : BasicGUI
 		 Label(ScreenWidth / 2 - 200, 60, 400, 40, mission.Name, Skin.customStyles[3]);
 
         Label(20, 150, ScreenWidth - 40, ScreenHeight - 350, mission.Info, Skin.customStyles[2]);
-		Label(20, ScreenHeight - 160, 300, 40, "Difficulty: " + Player.Difficulty);
+		Label(20, ScreenHeight - 160, 300, 40, "Difficulty: " + PlayerStats.Difficulty);
 
 		var pos = new Rect(350, ScreenHeight-170, 180, 40);
 		if(Button(pos, "Change", Skin.customStyles[0]))
 		{
-			Player.Difficulty++;
+			PlayerStats.Difficulty++;
 			// Difficulty cycles and wraps from the Over sentinel back to Easy.
-			if(Player.Difficulty == DifficultyEnum.Over)
+			if(PlayerStats.Difficulty == DifficultyEnum.Over)
 			{
-				Player.Difficulty = DifficultyEnum.Easy;
+				PlayerStats.Difficulty = DifficultyEnum.Easy;
 			}
 		}
 
@@ -219,7 +219,7 @@ public class MissionSelectGUI : BasicGUI
 			// Set before LaunchMission, so the loading screen is already up when the mission
 			// starts.
 			loadingScreen.IsLoading = true;
-			Player.LaunchMission(mission);
+			PlayerStats.LaunchMission(mission);
 		}
     }
 
@@ -228,7 +228,7 @@ public class MissionSelectGUI : BasicGUI
 		float yPos = 150;
 
 		Label(ScreenWidth / 2 - 200, 60, 400, 40, 
-			"Credits: "+ Player.Campaign.Credits, Skin.customStyles[3]);
+			"Credits: "+ PlayerStats.Campaign.Credits, Skin.customStyles[3]);
 
 	    Label(20, 130, ScreenWidth - 80, 40, "Here are your core units. You will earn "
 			+ "receive more of this units as you progress through missions.");
@@ -248,7 +248,7 @@ public class MissionSelectGUI : BasicGUI
 
         yPos += 100;
 
-        foreach (var coreUnit in Player.Campaign.CoreUnits)
+        foreach (var coreUnit in PlayerStats.Campaign.CoreUnits)
         {
             Label(20, yPos, ScreenWidth - 80, 90, string.Empty, Skin.customStyles[2]);
             Label(40, yPos+5, 200, 40, coreUnit.Unit.Name);
@@ -259,14 +259,14 @@ public class MissionSelectGUI : BasicGUI
 
 			// The button is hidden, not disabled, at rank 20 or when fewer than 40 credits remain.
 			// This stops credits going negative.
-			if (coreUnit.XPLevel < 20 && Player.Campaign.Credits >= 40)
+			if (coreUnit.XPLevel < 20 && PlayerStats.Campaign.Credits >= 40)
             {
                 Label(250, yPos + 60, 400, 40, "Rank increase costs 40 credits");
 
 				if (Button(new Rect(ScreenWidth - 320, yPos + 45, 250, 40), "Increase rank", Skin.customStyles[0]))
 				{
 					coreUnit.XPLevel++;
-					Player.Campaign.Credits -= 40;
+					PlayerStats.Campaign.Credits -= 40;
 				}
             }
             
@@ -303,7 +303,7 @@ public class MissionSelectGUI : BasicGUI
         float yPos = 150;
 
 		Label(ScreenWidth / 2 - 200, 60, 400, 40,
-			"Credits: " + Player.Campaign.Credits, Skin.customStyles[3]);
+			"Credits: " + PlayerStats.Campaign.Credits, Skin.customStyles[3]);
 
 		Label(20, 130, ScreenWidth - 80, 40, "Here are your core units. You will earn "
 			+ "receive more of this units as you progress through missions.");
@@ -319,7 +319,7 @@ public class MissionSelectGUI : BasicGUI
 
         yPos += 100;
 
-        foreach (var upgrade in Player.Campaign.Upgrades)
+        foreach (var upgrade in PlayerStats.Campaign.Upgrades)
         {
             // Entries with no upgrade data or ID 0 are skipped and add nothing to the scroll
             // height.
@@ -338,11 +338,11 @@ public class MissionSelectGUI : BasicGUI
 
             if (upgrade.Rank < upgrade.Upgrade.MaximumRank)
             {
-                if (Player.Campaign.Credits >= upgrade.CurrentPrice)
+                if (PlayerStats.Campaign.Credits >= upgrade.CurrentPrice)
                 {
                     if (Button(new Rect(700f, yPos + 55, 200, 40), "Upgrade", Skin.customStyles[0]))
                     {
-                        Player.Campaign.UpgradeRank(upgrade);
+                        PlayerStats.Campaign.UpgradeRank(upgrade);
                     }
                 }
             }

@@ -35,10 +35,9 @@ public class MissionSelectMenuGUI : InGameMenuGUI
 
     protected override void Save(SaveInfo save)
     {
-        var stats = Player;
         // This saves the campaign data rather than a running battle, then returns to the menu page
         // instead of closing.
-        Player.Saves.SavePosition(save, stats.Campaign);
+        PlayerStats.Saves.SavePosition(save, PlayerStats.Campaign);
         Status = MenuStatusEnum.Menu;
     }
 }

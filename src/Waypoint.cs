@@ -5,11 +5,11 @@ using UnityEngine;
 public class Waypoint : MonoBehaviour
 {
     /// <summary>
-    /// X position in world space
+    /// Column of the tile in the map grid
     /// </summary>
     public int X;
     /// <summary>
-    /// Z position in world space
+    /// Row of the tile in the map grid
     /// </summary>
     public int Z;
 
