@@ -91,7 +91,7 @@ public static class Program
                 Console.Write(shown);
                 return true;
             case "scene":
-                foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+                foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
                     if (go.transform.parent == null)
                         Print(go.transform, string.Empty);
                 return true;
@@ -144,7 +144,7 @@ public static class Program
     static void Drag(float dy)
     {
         Touch touch = new Touch();
-        touch.position = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+        touch.position = new Vector2(Screen.width / 2, Screen.height / 2);
         foreach (TouchPhase phase in new TouchPhase[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
         {
             touch.phase = phase;

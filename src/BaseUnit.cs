@@ -302,11 +302,11 @@ public abstract class BaseUnit : MonoBehaviour
         }
     }
 
-    public void ChangeRenderer(bool b)
+    public void ChangeRenderer(bool display)
     {
         foreach (Renderer r in gameObject.GetComponentsInChildren<Renderer>())
         {
-            r.enabled = b;
+            r.enabled = display;
         }
     }
 

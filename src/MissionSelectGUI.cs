@@ -287,11 +287,11 @@ public class MissionSelectGUI : BasicGUI
 
 	private Texture2D RankByID(int rank)
 	{
-		foreach (var i in Ranks)
+		foreach (var item in Ranks)
 		{
-			if (i.Rank == rank)
+			if (item.Rank == rank)
 			{
-				return i.Texture;
+				return item.Texture;
 			}
 		}
 
@@ -331,7 +331,7 @@ public class MissionSelectGUI : BasicGUI
             Label(20, yPos, ScreenWidth - 90, 100, string.Empty, Skin.customStyles[2]);
             Label(50, yPos + 10, 300, 40, upgrade.Upgrade.Name);
             Label(500, yPos + 10, 200, 40, "Price: " + upgrade.CurrentPrice);
-            Label(50, yPos + 55, 600, 40, "Bonus per upgrade: " + upgrade.Upgrade.Increase + "" +
+            Label(50, yPos + 55, 600, 40, "Bonus per upgrade: " + upgrade.Upgrade.Increase +
                 " (current bonus " + upgrade.CurrentBonus + ")");
 
             Label(500, yPos + 55, 200, 40, "Rank : " + upgrade.Rank);

@@ -51,8 +51,7 @@ public class ScrollingWindow
 					if (IsCorrectTouch)
 					{						
 						// The drag is multiplied by four. For example, a 10 pixel drag scrolls 40.
-						float speed = t.deltaPosition.y * 4;
-						scrollPosition.y += speed;
+						scrollPosition.y += t.deltaPosition.y * 4;
 					}
 					break;
 				}

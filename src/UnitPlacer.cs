@@ -37,21 +37,21 @@ public class UnitPlacer : MonoBehaviour
                 unit.AddComponent<SubmarineUnit>();
                 break;
         }
-        BaseUnit u = unit.GetComponent<BaseUnit>();
-        u.PlayerID = PlayerID;
-        u.UnitID = UnitID;
-        u.ActivateTurn = WaitTurn;
-        u.IsCoreUnit = IsCoreUnit;
+        BaseUnit baseUnit = unit.GetComponent<BaseUnit>();
+        baseUnit.PlayerID = PlayerID;
+        baseUnit.UnitID = UnitID;
+        baseUnit.ActivateTurn = WaitTurn;
+        baseUnit.IsCoreUnit = IsCoreUnit;
 
         Transform parent;
         // Units are grouped under one "PlayerMission<id>" object per player, created under "Units"
         // on first use.
         if(GameObject.Find("PlayerMission" + PlayerID) == null)
         {
-            GameObject p = new GameObject();
-            p.name = "PlayerMission" + PlayerID;
-            p.transform.parent = GameObject.Find("Units").transform;
-            parent = p.transform;
+            GameObject group = new GameObject();
+            group.name = "PlayerMission" + PlayerID;
+            group.transform.parent = GameObject.Find("Units").transform;
+            parent = group.transform;
         }
         else
         {

@@ -252,32 +252,32 @@ public class Waypoint : MonoBehaviour
         if (IsPlayerBase)
         {
             Gizmos.color = Color.green;
-            Vector3 x = transform.position;
-            x.x -= 2;
-            Gizmos.DrawLine(x, transform.position);
-            x.z -= 2;
-            Gizmos.DrawLine(x, transform.position);
-            x.z += 2;
-            Gizmos.DrawLine(x, transform.position);
-            x.x += 2;
-            Gizmos.DrawLine(x, transform.position);
+            Vector3 corner = transform.position;
+            corner.x -= 2;
+            Gizmos.DrawLine(corner, transform.position);
+            corner.z -= 2;
+            Gizmos.DrawLine(corner, transform.position);
+            corner.z += 2;
+            Gizmos.DrawLine(corner, transform.position);
+            corner.x += 2;
+            Gizmos.DrawLine(corner, transform.position);
 
         }
         if (IsEnemyBase)
         {
             Gizmos.color = Color.red;
-            Vector3 x = transform.position;
-            x.x -= 1;
-            Gizmos.DrawLine(x, transform.position);
+            Vector3 corner = transform.position;
+            corner.x -= 1;
+            Gizmos.DrawLine(corner, transform.position);
 
-            x.z -= 1;
-            Gizmos.DrawLine(x, transform.position);
+            corner.z -= 1;
+            Gizmos.DrawLine(corner, transform.position);
 
-            x.z += 2;
-            Gizmos.DrawLine(x, transform.position);
-            x.x += 2;
+            corner.z += 2;
+            Gizmos.DrawLine(corner, transform.position);
+            corner.x += 2;
 
-            Gizmos.DrawLine(x, transform.position);
+            Gizmos.DrawLine(corner, transform.position);
         }
         if (LandNeighbours == null)
             return;

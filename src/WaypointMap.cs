@@ -120,29 +120,29 @@ public class WaypointMap : MonoBehaviour
     /// <param name="w"></param>
     void OddLine(Waypoint w)
     {
-        foreach (Waypoint w2 in Waypoints)
+        foreach (Waypoint other in Waypoints)
         {
             // Skips self so a tile never lists itself as its own neighbour.
-            if(w == w2)
+            if(w == other)
                 continue;
-            if (w2.X + 1 == w.X && w.Z == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.West);
+            if (other.X + 1 == w.X && w.Z == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.West);
 
-            if (w2.X - 1 == w.X && w.Z == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.East);
+            if (other.X - 1 == w.X && w.Z == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.East);
 
             //NorthWest
-            if (w2.X == w.X && w.Z + 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.NorthWest);
+            if (other.X == w.X && w.Z + 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.NorthWest);
 
-            if (w2.X - 1 == w.X && w.Z + 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.EastNorth);
+            if (other.X - 1 == w.X && w.Z + 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.EastNorth);
 
-            if (w2.X == w.X && w.Z - 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.SouthWest);
+            if (other.X == w.X && w.Z - 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.SouthWest);
 
-            if (w2.X - 1 == w.X && w.Z - 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.EastSouth);
+            if (other.X - 1 == w.X && w.Z - 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.EastSouth);
         }
     }
     /// <summary>
@@ -151,31 +151,31 @@ public class WaypointMap : MonoBehaviour
     /// <param name="w"></param>
     void NormalLine(Waypoint w)
     {
-        foreach (Waypoint w2 in Waypoints)
+        foreach (Waypoint other in Waypoints)
         {
-            if (w == w2)
+            if (w == other)
                 continue;
-            if(w2.X -1 == w.X && w.Z == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.East);
+            if(other.X -1 == w.X && w.Z == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.East);
 
-            if (w2.X + 1 == w.X && w.Z == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.West);
+            if (other.X + 1 == w.X && w.Z == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.West);
 
             //NorthWest
-            if (w2.X +1  == w.X && w.Z + 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.NorthWest);
+            if (other.X +1  == w.X && w.Z + 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.NorthWest);
 
             //NorthEast
-            if (w2.X  == w.X && w.Z + 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.EastNorth);
+            if (other.X  == w.X && w.Z + 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.EastNorth);
 
             //SouthWest
-            if (w2.X == w.X - 1 &&  w.Z - 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.SouthWest);
+            if (other.X == w.X - 1 &&  w.Z - 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.SouthWest);
 
             //SouthEast
-            if (w2.X == w.X && w.Z - 1 == w2.Z)
-                AddNeighbour(w, w2, 1, NeighbourTypeEnum.EastSouth);
+            if (other.X == w.X && w.Z - 1 == other.Z)
+                AddNeighbour(w, other, 1, NeighbourTypeEnum.EastSouth);
         }
     }
 

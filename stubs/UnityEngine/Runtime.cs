@@ -237,7 +237,7 @@ namespace UnityEngine
 		{
 			hit = new RaycastHit();
 			hit.distance = distance;
-			foreach (Collider c in (Collider[])Object.FindObjectsOfType(typeof(Collider)))
+			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				if (!c.enabled || c.gameObject.layer == 2)
 					continue;
